@@ -1,9 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
-using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -11,8 +11,6 @@ using Xunit;
 
 public class TitleTests
 {
-    static int served;
-
     /// <summary>The title scene's music object: an AudioSource and four child effect sources.</summary>
     static BackMusicManagement Music()
     {
@@ -22,8 +20,11 @@ public class TitleTests
         return m;
     }
 
-    /// <summary>A loopback time service giving answers[i] to the i-th request (the last one after).</summary>
-    static HttpListener Serve(params string[] answers)
+    /// <summary>
+    /// A loopback time service on a thread of its own: it gives answers[i] to the i-th request (the last
+    /// one after), each only once the test releases it, so no answer lands while a check is awaited.
+    /// </summary>
+    static HttpListener Serve(SemaphoreSlim release, params string[] answers)
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
@@ -33,31 +34,37 @@ public class TitleTests
         l.Prefixes.Add("http://127.0.0.1:" + port + "/");
         l.Start();
         Environment.SetEnvironmentVariable("WWW_HOST", "127.0.0.1:" + port);
-        served = 0;
-        Task.Run(() =>
+        Thread server = new Thread(() =>
         {
             try
             {
-                while (l.IsListening)
+                for (int served = 0; l.IsListening; served++)
                 {
                     HttpListenerContext c = l.GetContext();
+                    release.Wait();
                     byte[] body = Encoding.UTF8.GetBytes(answers[Math.Min(served, answers.Length - 1)]);
                     c.Response.OutputStream.Write(body, 0, body.Length);
                     c.Response.Close();
-                    Interlocked.Increment(ref served);
                 }
             }
             catch (Exception) { }
         });
+        server.IsBackground = true;
+        server.Start();
         return l;
     }
 
-    /// <summary>Once `answered` requests are served, frames (with real time for the answer) up to the next 60th.</summary>
-    static void NextCheck(int answered)
+    /// <summary>Frames until the game has taken a new answer (at most 30 s), then up to the next 60th frame, which reads it.</summary>
+    static void NextCheck(BackMusicManagement m)
     {
-        Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref served) >= answered, 5000));
-        // The answer is served; give the client time to read it before the frames resume it.
-        Thread.Sleep(200);
+        DateTime before = m.dateTime;
+        Stopwatch waited = Stopwatch.StartNew();
+        while (m.dateTime == before)
+        {
+            Assert.True(waited.Elapsed.TotalSeconds < 30, "the game took no answer from the time service in 30 s");
+            Thread.Sleep(1);
+            Engine.Step();
+        }
         do
         {
             Engine.Step();
@@ -146,11 +153,7 @@ public class TitleTests
             Engine.Step();
         Assert.False(m.can.activeSelf);
         // The empty answer falls back to the device clock, which is past 2020-11-15 23:59:59.
-        while (!m.can.activeSelf && Time.frameCount < 1200)
-        {
-            Thread.Sleep(1);
-            Engine.Step();
-        }
+        NextCheck(m);
         Assert.True(m.can.activeSelf);
     }
 
@@ -172,16 +175,21 @@ public class TitleTests
         };
         bool[] shown = { false, true, false, true, false, true, false, true };
         SceneKit.Fresh("Start");
-        using (HttpListener l = Serve(answers))
+        SemaphoreSlim release = new SemaphoreSlim(0);
+        using (HttpListener l = Serve(release, answers))
         {
             BackMusicManagement m = Music();
-            NextCheck(0);
+            // Frame 60 asks for the first answer.
+            while (Time.frameCount < 60)
+                Engine.Step();
             for (int i = 0; i < answers.Length; i++)
             {
-                NextCheck(i + 1);
+                release.Release();
+                NextCheck(m);
                 Assert.True(shown[i] == m.can.activeSelf, "answer " + i + ": '" + answers[i] + "'");
             }
             l.Stop();
+            release.Release(answers.Length);
         }
     }
 
