@@ -13,9 +13,11 @@ namespace UnityEngine
         static readonly HttpClient client = new HttpClient();
         readonly Task<string> request;
 
+        /// <summary>The target is taken now, so a request still starting later goes where WWW_HOST said then.</summary>
         public WWW(string url)
         {
-            request = Task.Run(() => Get(url));
+            Uri target = Redirect(url);
+            request = Task.Run(() => Get(target));
         }
 
         public bool isDone
@@ -29,11 +31,11 @@ namespace UnityEngine
             get { return request.IsCompleted ? request.Result : ""; }
         }
 
-        static async Task<string> Get(string url)
+        static async Task<string> Get(Uri target)
         {
             try
             {
-                return await client.GetStringAsync(Redirect(url));
+                return await client.GetStringAsync(target);
             }
             catch (Exception)
             {
