@@ -78,6 +78,11 @@ public class Elevator_External : MonoBehaviour
 
             for (int i = 0; i < transform.childCount; i++)
             {
+                // As when closing, only the doors move; the layer-13 player stays where it stands.
+                if (transform.GetChild(i).gameObject.layer == 13)
+                {
+                    continue;
+                }
 
                 GrowGameObject(transform.GetChild(i), new Vector3(transform.GetChild(i).localPosition.x, transform.GetChild(i).localPosition.y, 0.04f), moveSpeed);
 

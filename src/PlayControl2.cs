@@ -61,6 +61,8 @@ public class PlayControl2 : MonoBehaviour
     Vector2 touchFirst = Vector2.zero;
     // Way walked on the last frame, none while standing.
     Direction walkingDirection = Direction.none;
+    // The scene's map, whose rotate mode keeps drags from walking the player.
+    MapControl mapControl;
 
     void Awake()
     {
@@ -68,6 +70,11 @@ public class PlayControl2 : MonoBehaviour
         {
             xiaonvhai = GetComponent<Animator>();
         }
+    }
+
+    void Start()
+    {
+        mapControl = FindObjectOfType<MapControl>();
     }
 
     void Update()
@@ -93,11 +100,30 @@ public class PlayControl2 : MonoBehaviour
     }
 
     /// <summary>
-    /// A press and drag sets direction.
+    /// A press and drag sets direction, except in rotate mode, where a drag turns the map's slices.
     /// </summary>
     private void OnGUI()
     {
+        if (mapControl != null && mapControl.MapRotateState)
+        {
+            return;
+        }
         PlayerControl.ReadSwipe(ref touchFirst, ref direction);
+    }
+
+    /// <summary>
+    /// Touching the level's map fragment takes it: isGetMap is set, 1 is saved under the
+    /// fragment's name for MapFragmentsLoad, and the fragment flies to its counter.
+    /// </summary>
+    void OnTriggerEnter(Collider other)
+    {
+        UIHeart fragment = other.GetComponent<UIHeart>();
+        if (fragment != null)
+        {
+            isGetMap = true;
+            PlayerPrefs.SetInt(other.name, 1);
+            fragment.PingTuMove();
+        }
     }
 
     /// <summary>

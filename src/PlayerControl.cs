@@ -222,6 +222,40 @@ public class PlayerControl : MonoBehaviour
     }
 
     /// <summary>
+    /// Walking into the fall trigger of an open fall-in door: the player sinks with gravity and
+    /// its collider off, and that door's IsTerminus_2 stages take it into the room, where the
+    /// last stage gives both back and clears DeclineState.
+    /// </summary>
+    void OnTriggerEnter(Collider other)
+    {
+        Terminus_Fall top = FindObjectOfType<Terminus_Fall>();
+        Terminus_Fall_Backward backward = FindObjectOfType<Terminus_Fall_Backward>();
+        Terminus_Fall_Left left = FindObjectOfType<Terminus_Fall_Left>();
+        if (top != null && top.FallTrigger_Top == other.transform)
+        {
+            FallIn();
+            top.IsTerminus_2 = true;
+        }
+        else if (backward != null && backward.FallTrigger_Backward == other.transform)
+        {
+            FallIn();
+            backward.IsTerminus_2 = true;
+        }
+        else if (left != null && left.FallTrigger_Left == other.transform)
+        {
+            FallIn();
+            left.IsTerminus_2 = true;
+        }
+    }
+
+    void FallIn()
+    {
+        DeclineState = true;
+        PlayerRigidbody.useGravity = false;
+        GetComponent<BoxCollider>().enabled = false;
+    }
+
+    /// <summary>
     /// Sends the player back to the last checkpoint it walked out of, standing still.
     /// </summary>
     public void PlayerDeath()

@@ -385,15 +385,18 @@ public class CubeMapPlayTests
     }
 
     [Fact]
-    public void Job19_MapFragment_Lv0HoldsPlayer_PingTuMoveFliesToCounterSwapsIconAndGoes()
+    public void Job19_MapFragment_Lv0HoldsPlayer_TouchSavesItFliesToCounterSwapsIconAndGoes_Lv2PlateThenShowsNoP()
     {
         SceneKit.Fresh("SampleScene 2");
+        Music();
         PlayControl2 pc = Player(Vector3.zero, out _);
         PlayControl2 other = Player(new Vector3(9, 0, 0), out _);
         SceneKit.Add<MapFragmentsLoad>("MapFragmentsLv1").playControl2 = other;
+        SwitchOnEven lv2 = Plate("CubeLv2", pc);
+        BoxCollider box = SceneKit.Make("Cube", null, typeof(BoxCollider)).GetComponent<BoxCollider>();
         Image counter = SceneKit.Add<Image>("Counter");
         counter.transform.position = new Vector3(-4, 6, 0);
-        GameObject frag = SceneKit.Make("MapFragmentsLv0");
+        GameObject frag = SceneKit.Make("MapFragmentsLv0", null, typeof(BoxCollider));
         frag.transform.position = new Vector3(2, 1, 0);
         frag.AddComponent<MapFragmentsLoad>().playControl2 = pc;
         UIHeart heart = frag.AddComponent<UIHeart>();
@@ -403,7 +406,9 @@ public class CubeMapPlayTests
         Assert.False(pc.playerSuspended);
         Assert.True(other.playerSuspended);
 
-        heart.PingTuMove();
+        Hit(pc, frag.transform);
+        Assert.True(pc.isGetMap);
+        Assert.Equal(1, PlayerPrefs.GetInt("MapFragmentsLv0"));
         Engine.Run(0.95f);
         SceneKit.Near(new Vector3(-4, 6, 0), frag.transform.position, 0.05f);
         Assert.True(frag != null);
@@ -411,6 +416,11 @@ public class CubeMapPlayTests
         Engine.Run(0.1f);
         Assert.True(frag == null);
         Assert.Equal("icon_MapFragments_02", counter.sprite.name);
+
+        // With the map taken, the box on the level-two plate no longer shows p.
+        Hit(lv2, box);
+        Assert.False(lv2.target.activeSelf);
+        Assert.False(lv2.p.activeSelf);
     }
 
     // The star sky: pools under parentGO, prefabs kept inactive as assets.

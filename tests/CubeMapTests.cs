@@ -239,7 +239,9 @@ public class CubeMapTests
         Assert.All(Enumerable.Range(1, 8), i => Assert.True(L.c[i].GetComponent<BoxCollider>().enabled));
         Assert.False(L.c[11].GetComponent<BoxCollider>().enabled);
         Assert.False(L.pc.playerSuspended);
+        Assert.Equal(Direction.none, L.pc.direction); // the turning drags gave her no way to walk
         Assert.Equal("Top270 Front270", Turn(L, 11, 0, 20)); // input is off until rotate mode again
+        Assert.Equal(Direction.top, L.pc.direction); // out of rotate mode a drag is a walking swipe
     }
 
     [Fact]

@@ -467,6 +467,7 @@ public class CubeRoomTests
         Assert.Same(room, pc.transform.parent);
         Assert.False(music.isPlaying);
         Assert.InRange(pc.transform.position.y, 6.14f, 6.16f);
+        Assert.Equal(0.5f, pc.transform.position.z, 3); // the doors open round her
 
         car.SendMessage("OnCollisionExit", contact);
         Assert.Same(pc.elevator_01Music, music.clip);

@@ -116,7 +116,12 @@ public class RoomPartsTests
         Assert.True(cube.Find("FallTrigger").GetComponent<MeshCollider>().enabled);
         Assert.False(pc.PlayerStateSuspended);
 
-        Set(script, "IsTerminus_2");
+        // walking again, she enters the door's fall trigger and sinks in
+        pc.PlayerRigidbody.useGravity = true;
+        pc.GetComponent<BoxCollider>().enabled = true;
+        pc.gameObject.SendMessage("OnTriggerEnter", cube.Find("FallTrigger").GetComponent<MeshCollider>());
+        Assert.True(pc.DeclineState);
+        Assert.False(pc.PlayerRigidbody.useGravity || pc.GetComponent<BoxCollider>().enabled);
         MyCamera cam = UnityEngine.Object.FindObjectOfType<MyCamera>();
         bool followed = false;
         Watch(20, frame, door, openWay, () =>
@@ -138,6 +143,7 @@ public class RoomPartsTests
         Assert.False(Animated(pc, "isWalk"));
         Assert.True(pc.PlayerRigidbody.useGravity);
         Assert.True(pc.GetComponent<BoxCollider>().enabled);
+        Assert.False(pc.DeclineState);
         Assert.Equal(jumpsOn, string.Concat(jumps.Values.Select(j => j.activeSelf ? "1" : "0")));
         Assert.False(pc.PlayerStateSuspended);
     }
