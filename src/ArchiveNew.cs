@@ -116,9 +116,8 @@ public class ArchiveNew : MonoBehaviour
     //存檔方式
     void Setpath()
     {
-        // On platforms other than these two datapath stays null, and the File calls in Savadata
-        // and Loaddata throw.
-        if (Application.platform == RuntimePlatform.Android)
+        // Every platform but the macOS player saves under persistentDataPath.
+        if (Application.platform != RuntimePlatform.OSXPlayer)
         {
             datapath = Application.persistentDataPath + "/SceneGameObject";
         }

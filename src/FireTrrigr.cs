@@ -13,9 +13,9 @@ public class FireTrrigr : MonoBehaviour
             if(playControl2.playerBuff!=blessingBuff.Fire)
             {
 
-                // Substring drops the first 11 characters of the scene name. A name shorter than
-                // 11 throws ArgumentOutOfRangeException before PlayerDeath runs.
-                Obberel.AppLogger.onEvent(SceneManager.GetActiveScene().name.Substring(11, SceneManager.GetActiveScene().name.Length-11) + "/被烧死", "@last");
+                // Substring drops the first 12 characters of the scene name. A name shorter than
+                // 12 throws ArgumentOutOfRangeException before PlayerDeath runs.
+                Obberel.AppLogger.onEvent(SceneManager.GetActiveScene().name.Substring(12, SceneManager.GetActiveScene().name.Length-12) + "/被烧死", "@last");
                 playControl2.PlayerDeath();
             }
            

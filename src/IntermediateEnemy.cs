@@ -10,9 +10,9 @@ public class IntermediateEnemy : MonoBehaviour
         {
             playControl2 = other.transform.GetComponent<PlayControl2>();
             // Death is triggered before the event is logged. The log needs a scene name of at
-            // least 11 characters.
+            // least 12 characters.
             playControl2.PlayerDeath1();
-            Obberel.AppLogger.onEvent(SceneManager.GetActiveScene().name.Substring(11, SceneManager.GetActiveScene().name.Length - 11) + "/被怪杀死", "@last");
+            Obberel.AppLogger.onEvent(SceneManager.GetActiveScene().name.Substring(12, SceneManager.GetActiveScene().name.Length - 12) + "/被怪杀死", "@last");
         }
 
 

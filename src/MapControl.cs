@@ -989,7 +989,7 @@ public class MapControl : MonoBehaviour
                         if (Math.Abs(x) > Math.Abs(y))
                         {
                             // A dead zone of 4 pixels. For example, a drag of (3, 1) starts
-                            // nothing, but it still uses up this press's isRayTrue.
+                            // nothing yet; the press is kept for its next drag event.
                             if (Math.Abs(x) > 4f)
                             {
                                 // These are separate ifs, not else-ifs, so every slice whose flag
@@ -1145,17 +1145,22 @@ public class MapControl : MonoBehaviour
                             }
                         }
 
-                        // Moves the start point forward, though isRayTrue is already cleared, so
-                        // no more drags in this press reach here.
-                        touchFirst = touchSecond;
+                        // A drag still inside the dead zone keeps the press and its start point;
+                        // any other uses up the press, so no more drags in it reach here.
+                        if (Math.Abs(x) <= 4f && Math.Abs(y) <= 4f)
+                            isRayTrue = true;
+                        else
+                            touchFirst = touchSecond;
                     }
                 }
         #endregion
         #region 鼠标抬起时
         if (Event.current.type == EventType.MouseUp)
         {            
-            // Unfreezes the limits so Characterlimit follows the player again from the next frame.
+            // Unfreezes the limits so Characterlimit follows the player again from the next frame,
+            // and ends the press, so a later press that hits no block drags nothing.
             isBtnInteractable = true;
+            isRayTrue = false;
             if (tempTransform1 != null)
             {
                
@@ -1177,12 +1182,13 @@ public class MapControl : MonoBehaviour
         // of each opposite pair stays on.
         if(t.position.y>0 && t.position.y <9.5f)
         {
-            // Setting isTop here changes nothing; the branch only clears Front when Top is
-            // allowed.
+            // Setting isTop here changes nothing; the branch only clears Front and Backward when
+            // Top is allowed, so a horizontal drag turns the top slice alone.
             if (isTop)
             {
                 isTop = true;
                 isFront = false;
+                isBackward = false;
             }
             if (isDown )
             {
@@ -1241,6 +1247,7 @@ public class MapControl : MonoBehaviour
             {
                 isDown = true;
                 isFront = false;
+                isBackward = false;
             }
             if(isTop)
             {

@@ -350,9 +350,10 @@ public class MapMove : MonoBehaviour
         setBtn.SetActive(false);
         pan_mask.SetActive(true);
         // The selection is read again after the tween, so whichever button is selected when it
-        // ends sets buttonName.
+        // ends sets buttonName; with none selected the star pressed in PanMask stays.
         GameObject starBtn = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
-        pan_mask.GetComponent<MaskLv>().buttonName = starBtn.name;
+        if (starBtn != null)
+            pan_mask.GetComponent<MaskLv>().buttonName = starBtn.name;
     }
 
     /// <summary>

@@ -81,9 +81,9 @@ public class StarsEffect : MonoBehaviour
         int spriteIndex = Random.Range(0, 4);
 
         newripple.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/Effect/Stars1_0" + spriteIndex);
-        // squareList gains every star and nothing here removes entries, so it grows by one per
-        // frame.
-        squareList.Add(newripple);
+        // squareList holds each pooled star once; a recycled star drawn again is already in it.
+        if (!squareList.Contains(newripple))
+            squareList.Add(newripple);
         newripple.GetComponent<StarsControl>().starsEffect = this;
     }
 }

@@ -51,9 +51,9 @@ public class SunkensMove : MonoBehaviour
     {
         if (other.gameObject.layer == 13)
         {
-            // Assumes the scene name is at least 11 characters long; the part after the first 11
+            // Assumes the scene name is at least 12 characters long; the part after the first 12
             // goes into the event name.
-            AppLogger.onEvent(SceneManager.GetActiveScene().name.Substring(11, SceneManager.GetActiveScene().name.Length - 11) + "/被刺死", "@last");
+            AppLogger.onEvent(SceneManager.GetActiveScene().name.Substring(12, SceneManager.GetActiveScene().name.Length - 12) + "/被刺死", "@last");
             playControl2 = other.transform.GetComponent<PlayControl2>();
             playControl2.PlayerDeath();
         }

@@ -416,9 +416,9 @@ public class UIBtnEven : MonoBehaviour
             Texture2D texture = (Texture2D)Resources.Load("UI/Pan_game/ui9", typeof(Texture2D));
             Sprite testsprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
             btn_down.GetComponent<Image>().sprite = testsprite;
-            // Sets isDown or isUp to true but never resets the other parameter, so the Animator is
-            // expected to clear them.
+            // Sets isDown or isUp and clears the other, so the grid follows each toggle.
             btnGrid.SetBool("isDown", true);
+            btnGrid.SetBool("isUp", false);
             isDown = false;
         }
         else
@@ -429,6 +429,7 @@ public class UIBtnEven : MonoBehaviour
             Sprite testsprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
             btn_down.GetComponent<Image>().sprite = testsprite;
             btnGrid.SetBool("isUp", true);
+            btnGrid.SetBool("isDown", false);
             isDown = true;
         }
 
@@ -439,10 +440,10 @@ public class UIBtnEven : MonoBehaviour
         audioSource.clip = btnClickMusic;
         audioSource.Play();
         Obberel.AppLogger.onPassFail(false);
-        // The scene name minus its first 11 characters is logged, so "SampleScene 3" logs "3"; a
-        // scene name shorter than 11 characters makes Substring throw and the reload never
+        // The scene name minus its first 12 characters is logged, so "SampleScene 3" logs "3"; a
+        // scene name shorter than 12 characters makes Substring throw and the reload never
         // happens.
-        Obberel.AppLogger.onSubEnd(SceneManager.GetActiveScene().name.Substring(11, SceneManager.GetActiveScene().name.Length - 11));
+        Obberel.AppLogger.onSubEnd(SceneManager.GetActiveScene().name.Substring(12, SceneManager.GetActiveScene().name.Length - 12));
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 
@@ -458,9 +459,9 @@ public class UIBtnEven : MonoBehaviour
         audioSource.clip = btnClickMusic;
         audioSource.Play();
         Obberel.AppLogger.onPassFail(false);
-        // Same 11-character trim as a restart, so only the level number is reported before
+        // Same 12-character trim as a restart, so only the level number is reported before
         // returning to the level select scene.
-        Obberel.AppLogger.onSubEnd(SceneManager.GetActiveScene().name.Substring(11, SceneManager.GetActiveScene().name.Length - 11));
+        Obberel.AppLogger.onSubEnd(SceneManager.GetActiveScene().name.Substring(12, SceneManager.GetActiveScene().name.Length - 12));
         SceneManager.LoadScene("LevelSelect");
     }
 

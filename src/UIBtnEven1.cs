@@ -240,6 +240,7 @@ public class UIBtnEven1 : MonoBehaviour
             btn_down.GetComponent<Image>().sprite = sprite;
 
             btnGrid.SetBool("isDown", true);
+            btnGrid.SetBool("isUp", false);
 
             isDown = false;
         }
@@ -252,6 +253,7 @@ public class UIBtnEven1 : MonoBehaviour
             btn_down.GetComponent<Image>().sprite = sprite;
 
             btnGrid.SetBool("isUp", true);
+            btnGrid.SetBool("isDown", false);
 
             isDown = true;
         }

@@ -188,7 +188,7 @@ public class CubeMapPlayTests
             Hit(killers[i], pc);
             Assert.True(res.panelOver.activeSelf);
             Assert.False(pc.enabled);
-            Assert.Equal(new[] { "onEvent( 4/" + causes[i] + ", @last)" }, Obberel.AppLogger.Calls);
+            Assert.Equal(new[] { "onEvent(4/" + causes[i] + ", @last)" }, Obberel.AppLogger.Calls);
         }
         BoxCollider rock = SceneKit.Make("Rock", null, typeof(BoxCollider)).GetComponent<BoxCollider>();
         rock.gameObject.layer = 4;
@@ -461,7 +461,7 @@ public class CubeMapPlayTests
         first.GetComponent<StarsControl>().EndEffects();
         Assert.False(first.activeSelf);
         Engine.Step();
-        Assert.Same(first, sky.squareList[3]);
+        Assert.Equal(3, sky.squareList.Count);
         Assert.True(first.activeSelf);
     }
 

@@ -165,6 +165,13 @@ public class CubeMapTests
         Assert.False(On(marks) || fx.isPlaying);
 
         L.mc.MapRotateState = true;
+        Press(L, 1);
+        Engine.Gui(EventType.MouseUp, Mid); // a tap without a drag, then a press that hits no block
+        L.cam.transform.position = new Vector3(0, 50, -2);
+        Engine.Gui(EventType.MouseDown, Mid);
+        Engine.Gui(EventType.MouseDrag, Mid + new Vector2(20, 0));
+        Engine.Gui(EventType.MouseUp, Mid);
+        Assert.False(fx.isPlaying);
         Press(L, 1); // block (5, 5, -5): top or right slice
         Assert.True(On(marks));
         Assert.Equal("01456", string.Concat(Enumerable.Range(0, 8).Where(k => On(marks, k))));
@@ -198,11 +205,12 @@ public class CubeMapTests
     }
 
     [Theory]
-    [InlineData(5, -5, 3, "Top270 Backward270", 20f, 0f)] // upper block behind: top and back turn together
+    [InlineData(5, -5, 3, "Top270", 20f, 0f)] // upper block behind: the top slice alone turns
+    [InlineData(5, -5, 7, "Down270", 20f, 0f)] // lower block behind: the bottom slice alone turns
     [InlineData(-5, 5, 5, "Right90", 0f, 20f)] // lower right block, drag up: right slice, 90
     [InlineData(5, 5, 5, "", 0f, 20f)] // the same from right-up: its right side is locked
     [InlineData(5, -5, 11, "Backward90", -20f, 0f)] // top-layer block: only its side slices, drag left: 90
-    [InlineData(-5, 5, 1, "", 4f, 1f, 20f, 0f)] // 4 px dead zone, and it uses up the press
+    [InlineData(-5, 5, 1, "Top270", 4f, 1f, 20f, 0f)] // 4 px dead zone: the press waits for a longer drag
     public void Job09_CubeMap_QuadrantLimitsAndBlockNarrowing(float px, float pz, int cube, string turned, params float[] drags)
     {
         SceneKit.Fresh("SampleScene 3");
@@ -302,7 +310,9 @@ public class CubeMapTests
         Assert.True(u.btnGrid.GetBool("isDown"));
         u.DropDown();
         Assert.Equal("ui8", Spr(u.btn_down));
-        Assert.True(u.btnGrid.GetBool("isUp"));
+        Assert.True(u.btnGrid.GetBool("isUp") && !u.btnGrid.GetBool("isDown"));
+        u.DropDown();
+        Assert.True(u.btnGrid.GetBool("isDown") && !u.btnGrid.GetBool("isUp"));
     }
 
     [Fact]
@@ -320,7 +330,7 @@ public class CubeMapTests
         u.BookGame();
         Engine.Step();
         Assert.Equal("LevelSelect", Scene);
-        Assert.Equal(new[] { "onPassFail(false)", "onSubEnd( 3)", "onPassFail(false)", "onSubEnd( 4)" }, Obberel.AppLogger.Calls);
+        Assert.Equal(new[] { "onPassFail(false)", "onSubEnd(3)", "onPassFail(false)", "onSubEnd(4)" }, Obberel.AppLogger.Calls);
         for (int i = 1; i <= 9; i++)
         {
             typeof(UIBtnEven).GetMethod("Lv" + i).Invoke(u, null);

@@ -234,7 +234,9 @@ public class LevelSelectTests
         Assert.True(menu.btnGrid.GetBool("isDown"));
         menu.DropDown();
         Assert.Equal("ui8", down.sprite.name);
-        Assert.True(menu.btnGrid.GetBool("isUp"));
+        Assert.True(menu.btnGrid.GetBool("isUp") && !menu.btnGrid.GetBool("isDown"));
+        menu.DropDown();
+        Assert.True(menu.btnGrid.GetBool("isDown") && !menu.btnGrid.GetBool("isUp"));
 
         var presses = new[] { ("RemoveHome", "StartGame 1"), ("NextGame", "SampleScene 3"), ("BookGame", "LevelSelect") }
             .Concat(Enumerable.Range(1, 9).Select(n => ("Lv" + n, "SampleScene " + n)));
@@ -282,7 +284,7 @@ public class LevelSelectTests
 
         win.LvScene(); // the level id is the name after its 11th character: " 1"
         Engine.Step();
-        Assert.Equal(new[] { "onPassFail(true)", "onSubEnd( 1)" }, Obberel.AppLogger.Calls);
+        Assert.Equal(new[] { "onPassFail(true)", "onSubEnd(1)" }, Obberel.AppLogger.Calls);
         Assert.Equal("LevelSelect_1", Active);
     }
 
@@ -300,7 +302,7 @@ public class LevelSelectTests
         win.LvScene();
         Engine.Step();
         Assert.Equal(expected, Active);
-        Assert.Equal(lv < 0 ? new string[0] : new[] { "onPassFail(true)", "onSubEnd( 3)" }, Obberel.AppLogger.Calls);
+        Assert.Equal(lv < 0 ? new string[0] : new[] { "onPassFail(true)", "onSubEnd(3)" }, Obberel.AppLogger.Calls);
     }
 
     static void Open(string scene)

@@ -372,10 +372,11 @@ public class RoomPartsTests
         Assert.True(walker.xiaonvhai.GetBool("isIdle"));
     }
 
-    /// <summary>A scene root holding A (with child A1) and B, and its ArchiveNew saving under dir.</summary>
-    static ArchiveNew Archive(string dir, out Transform all, out Transform a, out Transform b)
+    /// <summary>A scene root holding A (with child A1) and B, and its ArchiveNew saving under dir on platform.</summary>
+    static ArchiveNew Archive(string dir, out Transform all, out Transform a, out Transform b, RuntimePlatform platform = RuntimePlatform.Android)
     {
         SceneKit.Fresh();
+        Application.platform = platform;
         Application.persistentDataPath = dir;
         all = SceneKit.Make("Scene_all").transform;
         a = SceneKit.Make("A", all).transform;
@@ -440,8 +441,9 @@ public class RoomPartsTests
     [Fact]
     public void Job34_ArchiveNew_ReadEvenHidesObjectsAddedAfterTheSave() => InTempDir(dir =>
     {
-        ArchiveNew archive = Archive(dir, out Transform all, out Transform a, out Transform b);
+        ArchiveNew archive = Archive(dir, out Transform all, out Transform a, out Transform b, RuntimePlatform.WindowsEditor);
         archive.SaveEven();
+        Assert.True(File.Exists(Path.Combine(dir, "SceneGameObject")));
         GameObject late = SceneKit.Make("C", all);
         GameObject lateChild = SceneKit.Make("A2", a);
         a.localPosition = new Vector3(4, 0, 0);

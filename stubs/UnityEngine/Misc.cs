@@ -122,6 +122,7 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         OSXPlayer = 1,
+        WindowsEditor = 7,
         Android = 11
     }
 
