@@ -88,11 +88,11 @@ public class Terminus_Exit_Front : MonoBehaviour
 
         if (IsTerminus_1_1)
         {
-            // Pushes the player half a unit forward over 0.5 seconds; the completion callback
+            // Pushes the player half a unit forward over 0.5 seconds, once; the completion callback
             // starts the closing steps.
+            IsTerminus_1_1 = false;
             player.DOMove(player.position + player.forward * 0.5f, 0.5f).OnComplete(delegate ()
             {
-                IsTerminus_1_1 = false;
                 IsTerminus_2 = true;
                 playerControl.playerExitState = false;
                 playerControl.music.clip = playerControl.doorMusic;

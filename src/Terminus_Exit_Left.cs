@@ -114,10 +114,10 @@ public class Terminus_Exit_Left : MonoBehaviour {
         }
         if (IsTerminus_1_1==true)
         {
-            // This block runs every frame until the tween completes, so a new DOMove is started
-            // each frame; its target is recomputed from the current position.
+            // The flag is cleared as the push starts, so one DOMove moves the player half a unit
+            // forward; its completion starts the closing steps.
+            IsTerminus_1_1 = false;
             player.DOMove(player.position+ player.forward*0.5f, 0.5f).OnComplete(()=> { 
-            IsTerminus_1_1 = false;   
             IsTerminus_2 = true;
             playerControl.playerExitState = false;
             playerControl.music.clip = playerControl.doorMusic;

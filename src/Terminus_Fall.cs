@@ -126,11 +126,11 @@ public class Terminus_Fall : MonoBehaviour {
             // Setting IsTerminus_2 from outside starts the entry; the player is held suspended
             // until the final stage.
             playerControl.PlayerStateSuspended = true;
-            // This block repeats every frame until the tween's OnComplete clears IsTerminus_2,
-            // restarting the 0.5 s move toward a point 0.3 ahead of the current position.
+            // IsTerminus_2 is cleared as the 0.5 s move starts, so the player steps 0.3 ahead once;
+            // its OnComplete starts the next stage.
+            IsTerminus_2 = false;
             playerControl.transform.DOMove(playerControl.transform.position + playerControl.transform.forward * 0.3f, 0.5f).OnComplete(() => {
                 IsTerminus_2_1 = true;
-                IsTerminus_2 = false;
                 playerControl.xiaonvhai.SetBool("isWalk", false);
                 myCamera.isOn = true;
             });                                   

@@ -121,13 +121,13 @@ public class Terminus_Fall_Backward : MonoBehaviour {
         {
             Debug.Log("IsTerminus_2");
             playerControl.PlayerStateSuspended = true;
-            // Re-issued every frame until OnComplete clears IsTerminus_2; the step forward here is
+            // Issued once: IsTerminus_2 is cleared as the move starts; the step forward here is
             // 0.2.
+            IsTerminus_2 = false;
             playerControl.transform.DOMove(playerControl.transform.position + playerControl.transform.forward * 0.2f, 0.5f).OnComplete(()=> {
                 Debug.Log(" IsTerminus_2 = false");
                 playerControl.xiaonvhai.SetBool("isWalk", false);
                 IsTerminus_2_1 = true;
-                IsTerminus_2 = false;
             });
         }
         if (IsTerminus_2_1==true)

@@ -97,17 +97,17 @@ public class Terminus_Fall_Left : MonoBehaviour
             IsTerminus_1_1 = false;
             FallTrigger_Left.GetComponent<MeshCollider>().enabled = true;
         }
-        // The flag is cleared only inside OnComplete, so a new DOMove starts every frame for the
-        // 0.5 s tween. Each one is aimed from the position at that moment.
+        // The flag is cleared as the 0.5 s tween starts, so one DOMove moves the player half a
+        // unit forward; its OnComplete starts the next stage.
         if (IsTerminus_2)
         {
             playerControl.PlayerStateSuspended = true;
+            IsTerminus_2 = false;
             //将玩家向前挪动
             playerControl.transform.DOMove(playerControl.transform.position + playerControl.transform.forward * 0.5f, 0.5f).OnComplete(() =>
             {
                 playerControl.xiaonvhai.SetBool("isWalk", false);
                 IsTerminus_2_1 = true;
-                IsTerminus_2 = false;
             });
         }
         if (IsTerminus_2_1)

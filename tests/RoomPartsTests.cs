@@ -83,9 +83,9 @@ public class RoomPartsTests
         SceneKit.Near(Vector3.zero, frame.localPosition);
         SceneKit.Near(Vector3.zero, door.localPosition);
         SceneKit.Near(new Vector3(10, 10, 4), frame.localScale);
-        // placed at the door's fixed pose, then pushed out along its forward
+        // placed at the door's fixed pose, then pushed out half a unit along its forward, once
         Vector3 pushed = pc.transform.localPosition - placed, forward = pc.transform.forward;
-        Assert.True(pushed.x * forward.x + pushed.y * forward.y + pushed.z * forward.z >= 0.499f, typeof(T) + " pushed " + pushed);
+        Assert.InRange(pushed.x * forward.x + pushed.y * forward.y + pushed.z * forward.z, 0.499f, 0.501f);
         Assert.True(pc.PlayerRigidbody.useGravity);
         Assert.True(pc.GetComponent<BoxCollider>().enabled);
         Assert.False(pc.playerExitState);
@@ -102,7 +102,7 @@ public class RoomPartsTests
         ExitDoor<Terminus_Exit_Left>(new Vector3(-1, 0, 0), new Vector3(-15.17f, -9.9f, -10.5f), false);
     }
 
-    static void FallDoor<T>(Vector3 openWay, Vector3 landing, string jumpsOn, bool cameraFollows) where T : MonoBehaviour
+    static void FallDoor<T>(Vector3 openWay, Vector3 landing, string jumpsOn, bool cameraFollows, float step) where T : MonoBehaviour
     {
         T script = Door<T>(out PlayerControl pc, out Transform door, out Transform frame, out var jumps);
         Transform cube = pc.transform.parent;
@@ -124,12 +124,17 @@ public class RoomPartsTests
         Assert.False(pc.PlayerRigidbody.useGravity || pc.GetComponent<BoxCollider>().enabled);
         MyCamera cam = UnityEngine.Object.FindObjectOfType<MyCamera>();
         bool followed = false;
-        Watch(20, frame, door, openWay, () =>
+        Action follow = () =>
         {
             Vector3 look = pc.transform.position - cam.transform.position, f = cam.transform.forward;
             float m = (float)Math.Sqrt(look.x * look.x + look.y * look.y + look.z * look.z);
             followed |= cam.isOn && (look.x * f.x + look.y * f.y + look.z * f.z) / m > 0.9999f;
-        });
+        };
+        // she steps forward once, by the door's step, while the door starts to shut
+        Vector3 entered = pc.transform.position;
+        Watch(2, frame, door, openWay, follow);
+        SceneKit.Near(entered + pc.transform.forward * step, pc.transform.position);
+        Watch(18, frame, door, openWay, follow);
 
         Assert.Equal(cameraFollows, followed);
         Assert.False(cam.isOn);
@@ -151,9 +156,9 @@ public class RoomPartsTests
     [Fact]
     public void Job29_FallInDoors_RunTheirChainsToTheEndAndFreeThePlayer()
     {
-        FallDoor<Terminus_Fall_Backward>(new Vector3(0, 0, 1), new Vector3(8.67f, 7.39f, 9.1f), "0001", false);
-        FallDoor<Terminus_Fall_Left>(new Vector3(-1, 0, 0), new Vector3(-10, -9.7f, 10), "0010", false);
-        FallDoor<Terminus_Fall>(new Vector3(0, 1, 0), new Vector3(10, 10.3f, 10), "1100", true);
+        FallDoor<Terminus_Fall_Backward>(new Vector3(0, 0, 1), new Vector3(8.67f, 7.39f, 9.1f), "0001", false, 0.2f);
+        FallDoor<Terminus_Fall_Left>(new Vector3(-1, 0, 0), new Vector3(-10, -9.7f, 10), "0010", false, 0.5f);
+        FallDoor<Terminus_Fall>(new Vector3(0, 1, 0), new Vector3(10, 10.3f, 10), "1100", true, 0.3f);
     }
 
     /// <summary>A player walking the way of a swipe (screen points), and a jump trigger tagged tag.</summary>
