@@ -231,9 +231,9 @@ public class SwitchOnExternal : MonoBehaviour
         {
             playerControl.music.volume = Mathf.Lerp(playerControl.music.volume, 0f, 0.01f);
             hou_go_2.rotation = Quaternion.Lerp(Quaternion.Euler(hou_go_2.localEulerAngles.x, hou_go_2.localEulerAngles.y, hou_go_2.localEulerAngles.z), Quaternion.Euler(0f, 0f, 0f), 0.02f);
-            // localEulerAngles stays within 0..360, so this check only passes near 0, not near
-            // 360.
-            if (Mathf.Abs(hou_go_2.localEulerAngles.z) <= 1f)
+            // localEulerAngles stays within 0..360, so an approach from below 0 reads near 360 and
+            // counts as done too.
+            if (Mathf.Abs(hou_go_2.localEulerAngles.z) <= 1f || hou_go_2.localEulerAngles.z >= 359f)
             {
                 playerControl.music.Stop();
                 hou_go_2.rotation = Quaternion.Euler(0f, 0f, 0f);

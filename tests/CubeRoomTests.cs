@@ -238,7 +238,8 @@ public class CubeRoomTests
     [Fact]
     public void Job25_SwitchOnExternal_EachFloorSwitchShakesThenMovesItsPartsWithSoundAndFreesPlayer()
     {
-        foreach (string name in new[] { "SwitchOn_qian", "SwitchOn_qian (2)", "SwitchOn_hou_1", "SwitchOn_hou_2", "SwitchOn_zuo_1" })
+        int hou2Runs = 0;
+        foreach (string name in new[] { "SwitchOn_qian", "SwitchOn_qian (2)", "SwitchOn_hou_1", "SwitchOn_hou_2", "SwitchOn_hou_2", "SwitchOn_zuo_1" })
         {
             SceneKit.Fresh("CubeLv6");
             Transform cube = MakeCube();
@@ -252,7 +253,8 @@ public class CubeRoomTests
             sw.qian_2.position = new Vector3(0, 5, 0);
             sw.hou_go_1 = SceneKit.Make("hou_1").transform;
             sw.hou_go_2 = SceneKit.Make("hou_2").transform;
-            sw.hou_go_2.rotation = Quaternion.Euler(0, 0, 90);
+            // the second hou_2 turns back to 0 from below it
+            sw.hou_go_2.rotation = Quaternion.Euler(0, 0, name == "SwitchOn_hou_2" && hou2Runs++ > 0 ? -90 : 90);
             Transform left = SceneKit.Make("Left").transform;
             sw.zuo_go_1 = SceneKit.Make("zuo_1", left).transform;
             sw.zuo_go_1.localPosition = new Vector3(2.41f, 0, 0);
