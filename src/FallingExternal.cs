@@ -87,9 +87,10 @@ public class FallingExternal : MonoBehaviour
         if (IsRotate)
         {
             // Eases 2% of the way toward 45° pitch each frame, then snaps once every angle is
-            // within 1°. Euler x near 45 stays well away from the 0/360 wrap.
+            // within 1°. Euler x near 45 stays well away from the 0/360 wrap; y and z read near
+            // 360 when they come up to 0 from below.
             Camera.rotation = Quaternion.Lerp(Quaternion.Euler(Camera.localEulerAngles.x, Camera.localEulerAngles.y, Camera.localEulerAngles.z), Quaternion.Euler(45, 0, 0), 0.02f);
-            if (Mathf.Abs(Camera.localEulerAngles.x - 45) <= 1f && Mathf.Abs(Camera.localEulerAngles.y) <= 1f && Mathf.Abs(Camera.localEulerAngles.z) <= 1f)
+            if (Mathf.Abs(Camera.localEulerAngles.x - 45) <= 1f && (Mathf.Abs(Camera.localEulerAngles.y) <= 1f || Camera.localEulerAngles.y >= 359f) && (Mathf.Abs(Camera.localEulerAngles.z) <= 1f || Camera.localEulerAngles.z >= 359f))
             {
                 Camera.rotation = Quaternion.Euler(45, 0, 0);
                 IsRotate = false;

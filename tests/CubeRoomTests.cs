@@ -491,6 +491,7 @@ public class CubeRoomTests
         main.SetActive(false);
         GameObject fly = SceneKit.Make("FallCamera", null, typeof(Camera));
         fly.transform.position = new Vector3(0, 5, -5);
+        fly.transform.rotation = Quaternion.Euler(0, -10, -5); // yaw and roll come back up to 0
         FallingExternal falling = SceneKit.Add<FallingExternal>("Falling");
         Transform[] groups = new Transform[4];
         for (int g = 0; g < 4; g++)
