@@ -142,7 +142,9 @@ public class TiggerRotate_External : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        // Any exit clears the face, which reopens OnTriggerEnter's guard for the next entry.
+        // An exit clears the face, which reopens OnTriggerEnter's guard for the next entry. During
+        // a turn the face is kept, because Update turns the cube by it until isQ clears.
+        if(isQ) return;
         cubeTigger = CubeTigger.None;
     }
 

@@ -215,6 +215,7 @@ public class CubeRoomTests
         Engine.Step();
         Assert.False(pc.Tuowei.activeSelf);
 
+        right.gameObject.SendMessage("OnTriggerExit", SceneKit.Make("Box", null, typeof(BoxCollider)).GetComponent<BoxCollider>()); // mid-turn
         Assert.True(RunUntil(() => !right.isQ, 10));
         Same(Quaternion.Euler(0, 90, 0), cube.rotation);
         Assert.False(pc.PlayerStateSuspended);
