@@ -37,7 +37,8 @@ public class TiggerRotate : MonoBehaviour
             switch (cubeTigger)
     {
         case CubeTigger.ForwardTigger:
-            if(Cube.transform.localEulerAngles != new Vector3(90,0,-90)){
+            // Compared as rotations: the angles of (90,0,-90) read back as (90,90,0), never as set.
+            if(Cube.transform.localRotation != Quaternion.Euler(90,0,-90)){
                 // playerStareTrigger stops the same face from re-rotating until the player leaves
                 // the trigger, which resets it to None.
                 if(playerStareTrigger == CubeTigger.ForwardTigger) break;
@@ -126,13 +127,13 @@ public class TiggerRotate : MonoBehaviour
                 // Two branches by player height: below y -10, the cube is judged done by z;
                 // otherwise by x. Each branch turns the player around a different axis.
                 if(Player.localPosition.y < -10){
-                    pc.music.Stop();
                     pc.direction = Direction.none;
                     pc.lastDirection = Direction.none;
                     // Kinematic for the whole turn so physics does not push the player while the
                     // cube moves under them.
                     Player.GetComponent<Rigidbody>().isKinematic = true;
                     if(Mathf.Abs(Cube.localEulerAngles.z - 90) <= 1){
+                        pc.music.Stop();
                         Player.GetComponent<Rigidbody>().useGravity = false;
                         Player.GetComponent<Rigidbody>().isKinematic = false;
                         playerStareTrigger = CubeTigger.RightTigger;

@@ -184,10 +184,15 @@ public class CubeRoomTests
         Assert.True(pc.Tuowei.activeSelf);
         Assert.True(pc.GetComponent<Rigidbody>().useGravity);
 
-        // The same face does not turn again until the player has left it.
+        // The same face does not turn again until the player has left it, nor after, as it is shown.
+        Quaternion standing = pc.transform.rotation;
+        trigger.gameObject.SendMessage("OnTriggerEnter", body);
+        Engine.Run(1);
+        trigger.gameObject.SendMessage("OnTriggerExit", body);
         trigger.gameObject.SendMessage("OnTriggerEnter", body);
         Engine.Run(1);
         Same(turned, cube.rotation);
+        Same(standing, pc.transform.rotation);
         Assert.True(pc.Tuowei.activeSelf);
     }
 
