@@ -114,7 +114,7 @@ public class CameraManager: MonoBehaviour {
                         _pos.x = _target.transform.position.x;
                     else
                         _pos.x = Mathf.Lerp(_pos.x, _target.transform.position.x, Time.deltaTime * switchOnSpeed);
-                    if (Mathf.Abs(_pos.y - _target.transform.position.y + _disY + 5) <= 0.1f)
+                    if (Mathf.Abs(_pos.y - (_target.transform.position.y + _disY - 5)) <= 0.1f)
                         _pos.y = _target.transform.position.y + _disY - 5;
                     else
                         _pos.y = Mathf.Lerp(_pos.y, _target.transform.position.y + _disY - 5, Time.deltaTime * switchOnSpeed);
@@ -141,11 +141,11 @@ public class CameraManager: MonoBehaviour {
                         _pos.x = _target.transform.position.x;
                     else
                         _pos.x = Mathf.Lerp(_pos.x, _target.transform.position.x, Time.deltaTime * switchOnSpeed);
-                    if (Mathf.Abs(_pos.y - _target.transform.position.y + _disY) <= 0.1f)
+                    if (Mathf.Abs(_pos.y - (_target.transform.position.y + _disY)) <= 0.1f)
                         _pos.y = _target.transform.position.y + _disY;
                     else
                         _pos.y = Mathf.Lerp(_pos.y, _target.transform.position.y + _disY, Time.deltaTime * switchOnSpeed);
-                    if (Mathf.Abs(_pos.z - (_target.transform.position.z)) <= 0.1f)
+                    if (Mathf.Abs(_pos.z - (_target.transform.position.z + _disZ)) <= 0.1f)
                         _pos.z = _target.transform.position.z + _disZ;
                     else
                         _pos.z = Mathf.Lerp(_pos.z, _target.transform.position.z + _disZ, Time.deltaTime * switchOnSpeed);
@@ -175,7 +175,7 @@ public class CameraManager: MonoBehaviour {
                         _pos.x = _target.transform.position.x;
                     else
                         _pos.x = Mathf.Lerp(_pos.x, _target.transform.position.x, Time.deltaTime * switchOnSpeed);
-                    if (Mathf.Abs(_pos.y - _target.transform.position.y + _disY + 5) <= 0.1f)
+                    if (Mathf.Abs(_pos.y - (_target.transform.position.y + _disY - 5)) <= 0.1f)
                         _pos.y = _target.transform.position.y + _disY - 5;
                     else
                         _pos.y = Mathf.Lerp(_pos.y, _target.transform.position.y + _disY - 5, Time.deltaTime * switchOnSpeed);
@@ -203,7 +203,7 @@ public class CameraManager: MonoBehaviour {
                     else
                         _pos.x = Mathf.Lerp(_pos.x, _target.transform.position.x, Time.deltaTime * switchOnSpeed);
 
-                    if (Mathf.Abs(_pos.y - _target.transform.position.y + _disY + 5) <= 0.1f)
+                    if (Mathf.Abs(_pos.y - (_target.transform.position.y + _disY - 5)) <= 0.1f)
                         _pos.y = _target.transform.position.y + _disY - 5;
                     else
                         _pos.y = Mathf.Lerp(_pos.y, _target.transform.position.y + _disY - 5, Time.deltaTime * switchOnSpeed);
