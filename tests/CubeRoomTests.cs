@@ -184,7 +184,7 @@ public class CubeRoomTests
         Assert.True(pc.Tuowei.activeSelf);
         Assert.True(pc.GetComponent<Rigidbody>().useGravity);
 
-        // The same face does not turn again until the player has left it, nor after, as it is shown.
+        // The same face does not turn again while the player stays, nor when she comes back to it.
         Quaternion standing = pc.transform.rotation;
         trigger.gameObject.SendMessage("OnTriggerEnter", body);
         Engine.Run(1);
