@@ -282,7 +282,7 @@ public class LevelSelectTests
         Assert.NotSame(first, win);
         Assert.Empty(Obberel.AppLogger.Calls);
 
-        win.LvScene(); // the level id is the name after its 11th character: " 1"
+        win.LvScene(); // the level id is the name after its 12th character: "1"
         Engine.Step();
         Assert.Equal(new[] { "onPassFail(true)", "onSubEnd(1)" }, Obberel.AppLogger.Calls);
         Assert.Equal("LevelSelect_1", Active);
