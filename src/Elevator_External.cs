@@ -115,12 +115,11 @@ public class Elevator_External : MonoBehaviour
     }
 
 
-    public void GrowGameObject(Transform t, Vector3 vector3, float moveSpeed)
+    public void GrowGameObject(Transform t, Vector3 target, float moveSpeed)
     {
         // Exponential easing: each frame covers deltaTime*moveSpeed of the remaining gap. For
         // example, at 60 fps with moveSpeed 0.01, each frame covers about 0.017% of the gap.
-        Vector3 vector = t.localPosition;
-        t.localPosition = Vector3.Lerp(vector, vector3, Time.deltaTime * moveSpeed);
+        t.localPosition = Vector3.Lerp(t.localPosition, target, Time.deltaTime * moveSpeed);
 
     }
 

@@ -304,12 +304,11 @@ public class PlayerControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Eases t's local position toward vector3 by Time.deltaTime * speed of the gap, like the
+    /// Eases t's local position toward target by Time.deltaTime * speed of the gap, like the
     /// GrowGameObject helpers of the Terminus scripts.
     /// </summary>
-    public void GrowGameObjectLocal(Transform t, Vector3 vector3, float speed)
+    public void GrowGameObjectLocal(Transform t, Vector3 target, float speed)
     {
-        Vector3 src = t.localPosition;
-        t.localPosition = Vector3.Lerp(src, vector3, Time.deltaTime * speed);
+        t.localPosition = Vector3.Lerp(t.localPosition, target, Time.deltaTime * speed);
     }
 }

@@ -69,29 +69,26 @@ public class SwitchOnExternal : MonoBehaviour
     /// quite arrives. Callers snap it once it is within a tolerance. At 60 fps and speed 1, a
     /// 10-unit gap shrinks to about 9.83 after one frame.
     /// </summary>
-    public void GrowGameObject(Transform t, Vector3 vector3, float moveSpeed)
+    public void GrowGameObject(Transform t, Vector3 target, float moveSpeed)
     {
         //控制横杆生长;
-        Vector3 src = t.position;
-        t.position = Vector3.Lerp(src, vector3, Time.deltaTime * moveSpeed);
+        t.position = Vector3.Lerp(t.position, target, Time.deltaTime * moveSpeed);
     }
     /// <summary>
     /// Unlike the other two helpers, f is used as given and does not depend on frame time.
     /// </summary>
-    public void GrowGameObjectLerp(Transform t, Vector3 vector3, float f)
+    public void GrowGameObjectLerp(Transform t, Vector3 target, float f)
     {
         //控制横杆生长;
-        Vector3 src = t.position;
-        t.position = Vector3.Lerp(src, vector3, f);
+        t.position = Vector3.Lerp(t.position, target, f);
     }
     /// <summary>
     /// Same easing as GrowGameObject, applied in parent space.
     /// </summary>
-    public void GrowLocalGameObject(Transform t, Vector3 vector3, float moveSpeed)
+    public void GrowLocalGameObject(Transform t, Vector3 target, float moveSpeed)
     {
         //控制横杆生长;
-        Vector3 src = t.localPosition;
-        t.localPosition = Vector3.Lerp(src, vector3, Time.deltaTime * moveSpeed);
+        t.localPosition = Vector3.Lerp(t.localPosition, target, Time.deltaTime * moveSpeed);
     }
     // Update is called once per frame
     void Update()

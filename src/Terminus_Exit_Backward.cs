@@ -141,11 +141,10 @@ public class Terminus_Exit_Backward : MonoBehaviour
 
     }
 
-    public void GrowGameObject(Transform t, Vector3 vector3, float moveSpeed)
+    public void GrowGameObject(Transform t, Vector3 target, float moveSpeed)
     {
         //控制横杆生长;
-        Vector3 src = t.localPosition;
-        t.localPosition = Vector3.Lerp(src, vector3, Time.deltaTime * moveSpeed);
+        t.localPosition = Vector3.Lerp(t.localPosition, target, Time.deltaTime * moveSpeed);
     }
 
     /// <summary>

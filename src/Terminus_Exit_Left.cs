@@ -160,14 +160,13 @@ public class Terminus_Exit_Left : MonoBehaviour {
     /// 按速率将物体的局部坐标插值到目标位置
     /// </summary>
     /// <param name="t"></param>
-    /// <param name="vector3"></param>
+    /// <param name="target"></param>
     /// <param name="moveSpeed"></param>
-    public void GrowGameObject(Transform t, Vector3 vector3, float moveSpeed)
+    public void GrowGameObject(Transform t, Vector3 target, float moveSpeed)
     {
         //应该使用localPosition只考虑设置物体相对于父物体的坐标。
 
-        Vector3 x1 = t.localPosition;
-        t.localPosition = Vector3.Lerp(x1, vector3, Time.deltaTime * moveSpeed);
+        t.localPosition = Vector3.Lerp(t.localPosition, target, Time.deltaTime * moveSpeed);
 
     }
 

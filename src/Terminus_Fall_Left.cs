@@ -213,10 +213,9 @@ public class Terminus_Fall_Left : MonoBehaviour
     /// distance. With moveSpeed 1 at 60 fps that is about 1.7% per frame. A factor above 1 clamps
     /// and snaps to the target.
     /// </summary>
-    public void GrowGameObject(Transform t, Vector3 vector3, float moveSpeed)
+    public void GrowGameObject(Transform t, Vector3 target, float moveSpeed)
     {
-        Vector3 temp = t.localPosition;
-        t.localPosition = Vector3.Lerp(temp, vector3, Time.deltaTime * moveSpeed);
+        t.localPosition = Vector3.Lerp(t.localPosition, target, Time.deltaTime * moveSpeed);
     }
 
     /// <summary>
