@@ -14,9 +14,7 @@ public class ArchiveNew : MonoBehaviour
     private List<SceneGameObjectData> sceneGameObjectDatas = new List<SceneGameObjectData>();
 
     private string datapath;
-    private string datapath1;
     ArrayList al = new ArrayList();//要存的對象清單
-    int i = 0;
 
     [System.Serializable]
     class SceneGameObjectDataList

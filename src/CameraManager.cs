@@ -47,8 +47,7 @@ public class CameraManager: MonoBehaviour {
         // the camera faces the model when both 2-second tweens end.
         var dir = model.position - targetVector3;
         transform.DOMove(targetVector3, 2);
-        Quaternion q = Quaternion.LookRotation(dir);
-        targetEuler = q.eulerAngles;
+        targetEuler = Quaternion.LookRotation(dir).eulerAngles;
         transform.DORotate(targetEuler,2f,RotateMode.Fast);
     }
         /// <summary>

@@ -15,7 +15,6 @@ public class CubeMove : MonoBehaviour
     public PlayerControl playerControl;
     public float maxHigh;
     public float minHigh;
-    float x = 0;
     int y = 1;
     public SelfVector3 selfVector3;
     // Start is called before the first frame update

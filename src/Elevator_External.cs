@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class Elevator_External : MonoBehaviour
 {
-    private float x = 0;
     public int timeCd;
 
     public float moveSpeed = 0.01f;

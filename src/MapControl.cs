@@ -863,8 +863,6 @@ public class MapControl : MonoBehaviour
     //点击状态检测
     private void OnGUI()
     {
-        // Kept as a local but not read; the checks below read Event.current.type directly.
-        var eventType = Event.current.type; //获取处理的事件类型
         #region 鼠标按下时
 
         if (Event.current.type == EventType.MouseDown)

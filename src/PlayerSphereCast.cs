@@ -17,12 +17,9 @@ public class PlayerSphereCast : MonoBehaviour
         if (pc.playerState==PlayerState.ps_internal)
         {
             RaycastHit hit;
-            Vector3 _pos = transform.position;
-            var hitDis=0f;
             // Sweeps a sphere of radius 10 from the player toward the camera, up to 15 units.
-            if (Physics.SphereCast(_pos,10, camera.position - transform.position, out hit, 15))
+            if (Physics.SphereCast(transform.position,10, camera.position - transform.position, out hit, 15))
             {
-                hitDis=hit.distance;
                 Debug.Log(hit.transform.name);
                 //如果隔着墙
                 if (hit.transform.gameObject.layer==8)

@@ -27,9 +27,7 @@ public class Terminus_Fall : MonoBehaviour {
     public bool IsTerminus = false;
 
     Vector3 doorV3;
-    Vector3 doorGearV3;
     Vector3 doorFrameV3;
-    Vector3 doorGearFrameV3;
 
 
     public float moveSpeed = 1;
@@ -45,9 +43,7 @@ public class Terminus_Fall : MonoBehaviour {
 
 
     Vector3 doorV3_1;
-    Vector3 doorGearV3_1;
     Vector3 doorFrameV3_1;
-    Vector3 doorGearFrameV3_1;
     Vector3 localScale_10 = new Vector3(10, 10, 10);
 
     enum SelfAxis

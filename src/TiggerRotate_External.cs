@@ -10,8 +10,6 @@ public class TiggerRotate_External : MonoBehaviour
 
     public GameObject tuowei;
 
-    Vector3 v1 = new Vector3(0, 0, 0);
-    Vector3 v2 = new Vector3(90, 0, 0);
     public enum CubeTigger
     {
         None,

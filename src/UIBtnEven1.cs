@@ -12,7 +12,6 @@ public class UIBtnEven1 : MonoBehaviour
 
     public bool isMainCamera = false;
     public bool isCamera = false;
-    bool isChangeCamera = true;
 
     public GameObject Camera;
     public GameObject mainCamera;

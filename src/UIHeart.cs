@@ -8,8 +8,6 @@ public class UIHeart : MonoBehaviour
     public Camera camera3D;//3D摄像机
     public Camera camera2D;//2D摄像机
     public Transform tagget;
-    Vector3 destination;
-    private Ray ray;
     /// <summary>
     /// distance is never read; only time sets the tween length.
     /// </summary>
