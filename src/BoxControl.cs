@@ -56,67 +56,47 @@ public class BoxControl : MonoBehaviour
     /// <summary>
     /// 进行单线检测
     /// </summary>
-    /// <param name="V1"></param>
-    public bool RayCollisionTrue1(Vector3 V1)
+    /// <param name="direction"></param>
+    public bool RayCollisionTrue1(Vector3 direction)
     {
-        bool B=false;
         // The mask covers bits 0 and 8 to 12, value 7937, so every other layer, including 13, is
         // ignored.
         LayerMask layer = (1 << 12) | (1 << 11) | (1 << 10) | (1 << 9) | (1 << 8) | (1 << 0);
-        // Ray normalizes its direction, so only the direction of V1 matters. The reach is the
-        // fixed 2 passed to Raycast, which is one grid step.
-        Ray ray = new Ray(transform.position, V1);
+        // Ray normalizes its direction, so the length of direction does not matter. The reach is
+        // the fixed 2 passed to Raycast, which is one grid step.
+        Ray ray = new Ray(transform.position, direction);
 
         //记录碰撞的物体
         RaycastHit hit;
         //进行射线碰撞检测
-        bool isBL = Physics.Raycast(ray, out hit, 2,layer.value);
-        if (isBL)
-        {
-            B= true;
-        }
-
-        return B;
+        return Physics.Raycast(ray, out hit, 2, layer.value);
 
     }
 
     /// <summary>
     /// 进行射线检测
     /// </summary>
-    /// <param name="V1"></param>
+    /// <param name="front"></param>
     /// <returns></returns>
-    public bool RayCollisionTrue(Vector3 V1,Vector3 V2,Vector3 V3)
+    public bool RayCollisionTrue(Vector3 front,Vector3 back,Vector3 right)
     {
         // Returns true if any of the three probes hits within 2 units. All three rays are cast
         // even when the first one hits.
-        bool B = false;
         LayerMask layer = (1 << 12) | (1 << 11) | (1 << 10) | (1 << 9) | (1 << 8) | (1 << 0);
         //创建射线，射线发射的起点为当前物体 射线的方向是当前物体的正前方
-        Ray ray = new Ray(rayPos_1.position, V1);
-        Ray ray1 = new Ray(rayPos_2.position, V2);
-        Ray ray2 = new Ray(rayPos_0.position, V3);
+        Ray frontRay = new Ray(rayPos_1.position, front);
+        Ray backRay = new Ray(rayPos_2.position, back);
+        Ray rightRay = new Ray(rayPos_0.position, right);
         //记录碰撞的物体
-        RaycastHit hit;
-        RaycastHit hit1;
-        RaycastHit hit2;
+        RaycastHit frontHit;
+        RaycastHit backHit;
+        RaycastHit rightHit;
         //进行射线碰撞检测
-        bool isBL = Physics.Raycast(ray, out hit, 2, layer.value);
-        bool isBL1 = Physics.Raycast(ray1, out hit1, 2, layer.value);
-        bool isBL2 = Physics.Raycast(ray2, out hit2, 2, layer.value);
+        bool hitsFront = Physics.Raycast(frontRay, out frontHit, 2, layer.value);
+        bool hitsBack = Physics.Raycast(backRay, out backHit, 2, layer.value);
+        bool hitsRight = Physics.Raycast(rightRay, out rightHit, 2, layer.value);
 
-        if (isBL)
-        {
-            B = true;
-        }
-        if (isBL1)
-        {
-            B = true;
-        }
-       if(isBL2)
-        {
-            B = true;
-        }
-        return B;
+        return hitsFront || hitsBack || hitsRight;
     }
     /// <summary>
     /// 盒子和player交互
@@ -126,9 +106,9 @@ public class BoxControl : MonoBehaviour
     {
         // The larger of the x and z offsets picks the push axis. When they are equal, neither
         // branch runs and the box stays put.
-        Vector3 vec3 = transform.position - player.position;
+        Vector3 offset = transform.position - player.position;
 
-        if (System.Math.Abs(vec3.x) > System.Math.Abs(vec3.z))
+        if (System.Math.Abs(offset.x) > System.Math.Abs(offset.z))
         {
             // The box is at a smaller x than the player, so it moves 2 units toward -x, away from
             // the player. The move is a direct position change, not a physics push.
@@ -155,7 +135,7 @@ public class BoxControl : MonoBehaviour
                 Debug.Log("collision在player左方");
             }
         }
-        else if (System.Math.Abs(vec3.x) < System.Math.Abs(vec3.z))
+        else if (System.Math.Abs(offset.x) < System.Math.Abs(offset.z))
         {
             if (transform.position.z < collision.transform.position.z)
             {

@@ -28,9 +28,9 @@ public class IntermediateEnemyMove : MonoBehaviour
             ray = new Ray(transform.position, targget.position + new Vector3(0, 1.5f, 0) - transform.position);
             LayerMask layer = (1 << 12) | (1 << 11) | (1 << 10) | (1 << 9) | (1 << 8) | (1 << 0);
             //进行射线碰撞检测
-            bool isBL = Physics.Raycast(ray, out hit, 2, layer.value);
-            Debug.Log("player"+ isBL);
-            if (!isBL)
+            bool isBlocked = Physics.Raycast(ray, out hit, 2, layer.value);
+            Debug.Log("player"+ isBlocked);
+            if (!isBlocked)
             {
 
 
