@@ -15,7 +15,7 @@ public class CubeMove : MonoBehaviour
     public PlayerControl playerControl;
     public float maxHigh;
     public float minHigh;
-    int y = 1;
+    int sign = 1;
     public SelfVector3 selfVector3;
     // Start is called before the first frame update
     void Start()
@@ -34,46 +34,46 @@ public class CubeMove : MonoBehaviour
             switch (selfVector3)
             {
                 case SelfVector3.X:
-                    // y is the travel sign, starting at 1. The bounds are checked only before each
-                    // step, so a step can overshoot a bound by up to moveSpeed * deltaTime before
-                    // reversing. With moveSpeed 2 at 60 fps that is about 0.033.
+                    // sign is the travel direction, starting at 1. The bounds are checked only
+                    // before each step, so a step can overshoot a bound by up to moveSpeed *
+                    // deltaTime before reversing. With moveSpeed 2 at 60 fps that is about 0.033.
                     if (transform.localPosition.x <= minHigh)
                     {
-                        y = 1;
+                        sign = 1;
 
                     }
                     // If minHigh is greater than or equal to maxHigh, both checks can pass and
-                    // this later one wins, leaving y at -1.
+                    // this later one wins, leaving sign at -1.
                     if (transform.localPosition.x >= maxHigh)
                     {
-                        y = -1;
+                        sign = -1;
                     }
-                    // direction scales every step, together with y.
-                    transform.localPosition = new Vector3(transform.localPosition.x + moveSpeed * Time.deltaTime * direction*y, transform.localPosition.y, transform.localPosition.z);
+                    // direction scales every step, together with sign.
+                    transform.localPosition = new Vector3(transform.localPosition.x + moveSpeed * Time.deltaTime * direction*sign, transform.localPosition.y, transform.localPosition.z);
                     break;
                 case SelfVector3.Y:
                     if (transform.localPosition.y <= minHigh)
                     {
-                        y = 1;
+                        sign = 1;
 
                     }
                     if (transform.localPosition.y >= maxHigh)
                     {
-                        y = -1;
+                        sign = -1;
                     }
-                    transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + moveSpeed * Time.deltaTime * direction *y, transform.localPosition.z);
+                    transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + moveSpeed * Time.deltaTime * direction *sign, transform.localPosition.z);
                     break;
                 case SelfVector3.Z:
                     if (transform.localPosition.z <= minHigh)
                     {
-                        y = 1;
+                        sign = 1;
 
                     }
                     if (transform.localPosition.z >= maxHigh)
                     {
-                        y = -1;
+                        sign = -1;
                     }
-                    transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z + moveSpeed * Time.deltaTime * direction*y);
+                    transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z + moveSpeed * Time.deltaTime * direction*sign);
                     break;
             }
         }

@@ -34,19 +34,19 @@ public class MoveControl : MonoBehaviour
     /// </summary>
     public void OnJoystickMove(Vector2 vector2)
     {
-        float v= vector2.x;
-        float h = vector2.y;
+        float h = vector2.x;
+        float v = vector2.y;
         //玩家移动时 方向键朝向保持玩家朝向     
         
         if(h!=0|| v != 0)
         {
-            if(Mathf.Abs(v)>=Mathf.Abs(h))
+            if(Mathf.Abs(h)>=Mathf.Abs(v))
             {
-                transform.LookAt(new Vector3(transform.position.x + v, transform.position.y, transform.position.z));
+                transform.LookAt(new Vector3(transform.position.x + h, transform.position.y, transform.position.z));
             }
-            if (Mathf.Abs(v) < Mathf.Abs(h))
+            if (Mathf.Abs(h) < Mathf.Abs(v))
             {
-                transform.LookAt(new Vector3(transform.position.x , transform.position.y, transform.position.z + h));
+                transform.LookAt(new Vector3(transform.position.x , transform.position.y, transform.position.z + v));
             }                       
             // Translate uses local space, so forward follows the LookAt just applied.
             transform.Translate(Vector3.forward * Time.deltaTime * speed);
