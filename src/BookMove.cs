@@ -141,23 +141,23 @@ public class BookMove : MonoBehaviour
                 break;
             case EventType.MouseDown:
                 //射线检测点击的物体
-                Ray ray1 = Camera.main.ScreenPointToRay(Input.mousePosition);
+                Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 //获取当前鼠标点击的坐标
                 touchFirst = Event.current.mousePosition;
                 //RayCast射线检测碰撞
-                RaycastHit hit1;
+                RaycastHit hit;
                 // Only a collider on layer 8 counts as a book press. tempGo keeps the hit's
                 // parent, because the scene name and the materials are later read from its
                 // children.
-                if (Physics.Raycast(ray1, out hit1))
+                if (Physics.Raycast(ray, out hit))
                 {
                     //划线可看效果
-                    Debug.DrawLine(ray1.origin, hit1.point);
-                    if (hit1.collider.gameObject.layer == 8)
+                    Debug.DrawLine(ray.origin, hit.point);
+                    if (hit.collider.gameObject.layer == 8)
                     {
                         clickBook = true;
-                        bookName = hit1.transform.name;
-                        tempGo = hit1.transform.parent.gameObject;
+                        bookName = hit.transform.name;
+                        tempGo = hit.transform.parent.gameObject;
                     }
                 }
                 break;

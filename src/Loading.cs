@@ -66,7 +66,7 @@ public class Loading : MonoBehaviour
         // The coroutine starts before the scene load is requested. It polls every 0.1 s until
         // "SampleScene" is active and then hands over to LoadPan; the loop runs on the object's
         // MonoBehaviour, so it only continues after the load if this object persists.
-        StartCoroutine(YC());
+        StartCoroutine(WaitForSampleScene());
 
         SceneManager.LoadScene("SampleScene");
     }
@@ -79,7 +79,7 @@ public class Loading : MonoBehaviour
 
 
 
-    IEnumerator YC()
+    IEnumerator WaitForSampleScene()
     {
         while (true)
         {

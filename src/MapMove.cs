@@ -202,15 +202,15 @@ public class MapMove : MonoBehaviour
                 break;
             case EventType.MouseDown:
                 //射线检测点击的物体
-                Ray ray1 = Camera.main.ScreenPointToRay(Input.mousePosition);
+                Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 //获取当前鼠标点击的坐标
                 touchFirst = Event.current.mousePosition;
                 //RayCast射线检测碰撞
-                RaycastHit hit1;
-                if (Physics.Raycast(ray1, out hit1))
+                RaycastHit hit;
+                if (Physics.Raycast(ray, out hit))
                 {
                     //划线可看效果
-                    Debug.DrawLine(ray1.origin, hit1.point);
+                    Debug.DrawLine(ray.origin, hit.point);
                 }
                 break;
             case EventType.Layout:

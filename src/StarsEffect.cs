@@ -70,20 +70,20 @@ public class StarsEffect : MonoBehaviour
         // 1..49 and the sprite index in 0..3.
         float offsetX = Random.Range(-450, -200);
         float offsetY = Random.Range(-170, 20);
-        GameObject newripple = squareEffectPool.GetObject();
+        GameObject newSquare = squareEffectPool.GetObject();
         //设置特效的位置 = 显示的是方块
-        newripple.transform.localPosition = new Vector2(offsetX, offsetY);
+        newSquare.transform.localPosition = new Vector2(offsetX, offsetY);
         //设置大小
-        RectTransform rect = newripple.transform as RectTransform;
+        RectTransform rect = newSquare.transform as RectTransform;
         float size = Random.Range(1, 50);
         rect.sizeDelta = new Vector2(size, size);
         //随机一个数字
         int spriteIndex = Random.Range(0, 4);
 
-        newripple.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/Effect/Stars1_0" + spriteIndex);
+        newSquare.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/Effect/Stars1_0" + spriteIndex);
         // squareList holds each pooled star once; a recycled star drawn again is already in it.
-        if (!squareList.Contains(newripple))
-            squareList.Add(newripple);
-        newripple.GetComponent<StarsControl>().starsEffect = this;
+        if (!squareList.Contains(newSquare))
+            squareList.Add(newSquare);
+        newSquare.GetComponent<StarsControl>().starsEffect = this;
     }
 }

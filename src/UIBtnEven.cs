@@ -135,8 +135,8 @@ public class UIBtnEven : MonoBehaviour
             // Icon 6 means off and 7 means on; Panel uses the same pairing when it syncs the icons
             // to the current volumes.
             Texture2D texture = (Texture2D)Resources.Load("UI/Set_game/6", typeof(Texture2D));
-            Sprite testsprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            btn_Volume.GetComponent<Image>().sprite = testsprite;
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+            btn_Volume.GetComponent<Image>().sprite = sprite;
             volumeON = false;
             audioSource.clip = btnClickMusic;
             audioSource.Play();
@@ -148,8 +148,8 @@ public class UIBtnEven : MonoBehaviour
             BackMusicManagement._instance.rotateMusic.volume = 1;
             BackMusicManagement._instance.musicVolume = 1;
             Texture2D texture = (Texture2D)Resources.Load("UI/Set_game/7", typeof(Texture2D));
-            Sprite testsprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            btn_Volume.GetComponent<Image>().sprite = testsprite;
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+            btn_Volume.GetComponent<Image>().sprite = sprite;
             volumeON = true;
             audioSource.clip = btnClickMusic;
             audioSource.Play();
@@ -166,8 +166,8 @@ public class UIBtnEven : MonoBehaviour
             BackMusicManagement._instance.backMusicVolume = 0;
             BackMusicManagement._instance.back.volume = 0;
             Texture2D texture = (Texture2D)Resources.Load("UI/Set_game/6", typeof(Texture2D));
-            Sprite testsprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            btn_BackVolume.GetComponent<Image>().sprite = testsprite;
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+            btn_BackVolume.GetComponent<Image>().sprite = sprite;
             backVolumeON = false;
             audioSource.clip = btnClickMusic;
             audioSource.Play();
@@ -177,8 +177,8 @@ public class UIBtnEven : MonoBehaviour
             BackMusicManagement._instance.backMusicVolume = 1;
             BackMusicManagement._instance.back.volume = 1;
             Texture2D texture = (Texture2D)Resources.Load("UI/Set_game/7", typeof(Texture2D));
-            Sprite testsprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            btn_BackVolume.GetComponent<Image>().sprite = testsprite;
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+            btn_BackVolume.GetComponent<Image>().sprite = sprite;
             backVolumeON = true;
             audioSource.clip = btnClickMusic;
             audioSource.Play();
@@ -204,9 +204,9 @@ public class UIBtnEven : MonoBehaviour
                 Camera.SetActive(true);
 
                 Texture2D texture = (Texture2D)Resources.Load("UI/Pan_game/icon_MapRotate_0", typeof(Texture2D));
-                Sprite testsprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-                btn_MapRotate1.GetComponent<Image>().sprite = testsprite;
-                btn_MapRotate.GetComponent<Image>().sprite = testsprite;
+                Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+                btn_MapRotate1.GetComponent<Image>().sprite = sprite;
+                btn_MapRotate.GetComponent<Image>().sprite = sprite;
                 
                 mapControl.MapRotateState = false;
                 mapControl.MapRotateState1 = false;
@@ -232,9 +232,9 @@ public class UIBtnEven : MonoBehaviour
                 Camera.SetActive(false);
 
                 Texture2D texture = (Texture2D)Resources.Load("UI/Pan_game/icon_MapRotate_1", typeof(Texture2D));
-                Sprite testsprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-                btn_MapRotate1.GetComponent<Image>().sprite = testsprite;
-                btn_MapRotate.GetComponent<Image>().sprite = testsprite;
+                Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+                btn_MapRotate1.GetComponent<Image>().sprite = sprite;
+                btn_MapRotate.GetComponent<Image>().sprite = sprite;
                 mapControl.MapRotateState = true;
                 mapControl.MapRotateState1 = true;
 
@@ -257,8 +257,8 @@ public class UIBtnEven : MonoBehaviour
                 Camera.SetActive(true);
 
                 Texture2D texture = (Texture2D)Resources.Load("UI/Pan_game/icon_MapRotate_0", typeof(Texture2D));
-                Sprite testsprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-                btn_MapRotate.GetComponent<Image>().sprite = testsprite;
+                Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+                btn_MapRotate.GetComponent<Image>().sprite = sprite;
                 mapControl.MapRotateState = false;
 
             }
@@ -271,8 +271,8 @@ public class UIBtnEven : MonoBehaviour
                 Camera.SetActive(false);
 
                 Texture2D texture = (Texture2D)Resources.Load("UI/Pan_game/icon_MapRotate_1", typeof(Texture2D));
-                Sprite testsprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-                btn_MapRotate.GetComponent<Image>().sprite = testsprite;
+                Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+                btn_MapRotate.GetComponent<Image>().sprite = sprite;
                 mapControl.MapRotateState = true;
 
             }
@@ -315,8 +315,8 @@ public class UIBtnEven : MonoBehaviour
                 audioSource.clip = btnClickMusic;
                 audioSource.Play();
                 Texture2D texture = (Texture2D)Resources.Load("UI/Pan_game/icon_Search_1", typeof(Texture2D));
-                Sprite testsprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-                btn_ChangeCamera.GetComponent<Image>().sprite = testsprite;
+                Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+                btn_ChangeCamera.GetComponent<Image>().sprite = sprite;
 
                 if (isFirstMap)
                 {
@@ -357,8 +357,8 @@ public class UIBtnEven : MonoBehaviour
                 audioSource.clip = btnClickMusic;
                 audioSource.Play();
                 Texture2D texture = (Texture2D)Resources.Load("UI/Pan_game/icon_Search_0", typeof(Texture2D));
-                Sprite testsprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-                btn_ChangeCamera.GetComponent<Image>().sprite = testsprite;
+                Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+                btn_ChangeCamera.GetComponent<Image>().sprite = sprite;
                 secondCamera.SetActive(false);
                 secondCamera.transform.position = Camera.transform.position;
                 secondCamera.transform.rotation = Camera.transform.rotation;
@@ -414,8 +414,8 @@ public class UIBtnEven : MonoBehaviour
             audioSource.clip = btnClickMusic;
             audioSource.Play();
             Texture2D texture = (Texture2D)Resources.Load("UI/Pan_game/ui9", typeof(Texture2D));
-            Sprite testsprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            btn_down.GetComponent<Image>().sprite = testsprite;
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+            btn_down.GetComponent<Image>().sprite = sprite;
             // Sets isDown or isUp and clears the other, so the grid follows each toggle.
             btnGrid.SetBool("isDown", true);
             btnGrid.SetBool("isUp", false);
@@ -426,8 +426,8 @@ public class UIBtnEven : MonoBehaviour
             audioSource.clip = btnClickMusic;
             audioSource.Play();
             Texture2D texture = (Texture2D)Resources.Load("UI/Pan_game/ui8", typeof(Texture2D));
-            Sprite testsprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            btn_down.GetComponent<Image>().sprite = testsprite;
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+            btn_down.GetComponent<Image>().sprite = sprite;
             btnGrid.SetBool("isUp", true);
             btnGrid.SetBool("isDown", false);
             isDown = true;
@@ -520,16 +520,16 @@ public class UIBtnEven : MonoBehaviour
         if (BackMusicManagement._instance.musicVolume == 1)
         {
             Texture2D texture = (Texture2D)Resources.Load("UI/Set_game/7", typeof(Texture2D));
-            Sprite testsprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            btn_Volume.GetComponent<Image>().sprite = testsprite;
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+            btn_Volume.GetComponent<Image>().sprite = sprite;
 
             volumeON = true;
         }
         else
         {
             Texture2D texture = (Texture2D)Resources.Load("UI/Set_game/6", typeof(Texture2D));
-            Sprite testsprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            btn_Volume.GetComponent<Image>().sprite = testsprite;
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+            btn_Volume.GetComponent<Image>().sprite = sprite;
 
             volumeON = false;
         }
@@ -538,15 +538,15 @@ public class UIBtnEven : MonoBehaviour
         if (BackMusicManagement._instance.backMusicVolume == 1)
         {
             Texture2D texture = (Texture2D)Resources.Load("UI/Set_game/7", typeof(Texture2D));
-            Sprite testsprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            btn_BackVolume.GetComponent<Image>().sprite = testsprite;
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+            btn_BackVolume.GetComponent<Image>().sprite = sprite;
             backVolumeON = true;
         }
         else
         {
             Texture2D texture = (Texture2D)Resources.Load("UI/Set_game/6", typeof(Texture2D));
-            Sprite testsprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            btn_BackVolume.GetComponent<Image>().sprite = testsprite;
+            Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+            btn_BackVolume.GetComponent<Image>().sprite = sprite;
 
             backVolumeON = false;
         }
