@@ -159,13 +159,13 @@ public class ArchiveNew : MonoBehaviour
             {
                 // The index into al only lines up when al was built from this same list in the
                 // same traversal order; a list longer than al throws here.
-                SceneGameObjectData Data = (SceneGameObjectData)al[archiveGameObjectsList.IndexOf(t.GetChild(i).gameObject)];
-                t.GetChild(i).localPosition = new Vector3(Data.v3sPosition.x, Data.v3sPosition.y, Data.v3sPosition.z);
-                t.GetChild(i).localRotation = new Quaternion(Data.qsRotation.x, Data.qsRotation.y, Data.qsRotation.z, Data.qsRotation.w);
-                t.GetChild(i).gameObject.SetActive(Data.isactive);
+                SceneGameObjectData data = (SceneGameObjectData)al[archiveGameObjectsList.IndexOf(t.GetChild(i).gameObject)];
+                t.GetChild(i).localPosition = new Vector3(data.v3sPosition.x, data.v3sPosition.y, data.v3sPosition.z);
+                t.GetChild(i).localRotation = new Quaternion(data.qsRotation.x, data.qsRotation.y, data.qsRotation.z, data.qsRotation.w);
+                t.GetChild(i).gameObject.SetActive(data.isactive);
                 if (t.GetChild(i).name == "doorGearFrame")
                 {
-                    Debug.Log("aaaaaaaaaaaaaaaaaaaaaaaaaarchiveGameObjectsList" + Data.isactive);
+                    Debug.Log("aaaaaaaaaaaaaaaaaaaaaaaaaarchiveGameObjectsList" + data.isactive);
                 }
             }
             else

@@ -76,8 +76,8 @@ public class Boom : MonoBehaviour
     /// 设置透明度
     /// </summary>
     /// <param name="_renderer"></param>
-    /// <param name="Transpa"></param>
-    private void SetMaterialsColor(Renderer _renderer, float Transpa)
+    /// <param name="alpha"></param>
+    private void SetMaterialsColor(Renderer _renderer, float alpha)
     {
 
         for (int i = 0, length = _renderer.sharedMaterials.Length; i < length; i++)
@@ -85,7 +85,7 @@ public class Boom : MonoBehaviour
             // Reading materials gives this renderer its own copies, so the fade does not change
             // the shared material assets.
             Color color = _renderer.materials[i].color;
-            color.a = Transpa;
+            color.a = alpha;
             _renderer.materials[i].SetColor("_Color", color);
         }
     }

@@ -48,8 +48,8 @@ public class MapControl : MonoBehaviour
     public Material hong;
 
     public bool Rotateing = false;
-    private Transform tempTransform;
-    private Transform tempTransform1;
+    private Transform pressedBlock;
+    private Transform markedBlock;
     public GameObject pan_Mask;
     /// <summary>
     /// True while no slice is turning. A drag that starts a turn clears it, and the end of the turn
@@ -277,7 +277,7 @@ public class MapControl : MonoBehaviour
             // Same easing as the right slice, but about the z axis.
             playControl2.Backward_gameall.transform.localRotation = Quaternion.Lerp(Quaternion.Euler(new Vector3(playControl2.Backward_gameall.transform.localEulerAngles.x, playControl2.Backward_gameall.transform.localEulerAngles.y, playControl2.Backward_gameall.transform.localEulerAngles.z)), Quaternion.Euler(new Vector3(0, 0, f)), playControl2.rotateSpeed);
             playControl2.playerSuspended = false;
-            if (Mathf.Abs(playControl2.Backward_gameall.transform.transform.localEulerAngles.z - f) <= 1)
+            if (Mathf.Abs(playControl2.Backward_gameall.transform.localEulerAngles.z - f) <= 1)
             {
                 ChangeCubePlayer();                
                 Rotateing = false;
@@ -314,7 +314,7 @@ public class MapControl : MonoBehaviour
             playControl2.playerSuspended = false;
             // Same easing as the right slice, about x; the left and right slices share the x axis.
             playControl2.Left_gameall.transform.localRotation = Quaternion.Lerp(Quaternion.Euler(new Vector3(playControl2.Left_gameall.transform.localEulerAngles.x, playControl2.Left_gameall.transform.localEulerAngles.y, playControl2.Left_gameall.transform.localEulerAngles.z)), Quaternion.Euler(new Vector3(f, 0, 0)), playControl2.rotateSpeed);
-            if (Mathf.Abs(playControl2.Left_gameall.transform.transform.localEulerAngles.x - f) <= 1)
+            if (Mathf.Abs(playControl2.Left_gameall.transform.localEulerAngles.x - f) <= 1)
             {
                 ChangeCubePlayer();                
                 Rotateing = false;
@@ -351,7 +351,7 @@ public class MapControl : MonoBehaviour
             playControl2.playerSuspended = false;
             // The top and bottom slices both turn about y.
             playControl2.Down_gameall.transform.localRotation = Quaternion.Lerp(Quaternion.Euler(new Vector3(playControl2.Down_gameall.transform.localEulerAngles.x, playControl2.Down_gameall.transform.localEulerAngles.y, playControl2.Down_gameall.transform.localEulerAngles.z)), Quaternion.Euler(new Vector3(0, f, 0)), playControl2.rotateSpeed);
-            if (Mathf.Abs(playControl2.Down_gameall.transform.transform.localEulerAngles.y - f) <= 1)
+            if (Mathf.Abs(playControl2.Down_gameall.transform.localEulerAngles.y - f) <= 1)
             {                
                 ChangeCubePlayer();                
                 Rotateing = false;
@@ -393,7 +393,7 @@ public class MapControl : MonoBehaviour
         {
             playControl2.playerSuspended = false;
             playControl2.Top_gameall.transform.localRotation = Quaternion.Lerp(Quaternion.Euler(new Vector3(playControl2.Top_gameall.transform.localEulerAngles.x, playControl2.Top_gameall.transform.localEulerAngles.y, playControl2.Top_gameall.transform.localEulerAngles.z)), Quaternion.Euler(new Vector3(0, f, 0)), playControl2.rotateSpeed);
-            if (Mathf.Abs(playControl2.Top_gameall.transform.transform.localEulerAngles.y - f) <= 1)
+            if (Mathf.Abs(playControl2.Top_gameall.transform.localEulerAngles.y - f) <= 1)
             {
                 // Ending the top turn moves the guide from step one to step two. It disables
                 // cube10's collider and shows the second mask.
@@ -443,7 +443,7 @@ public class MapControl : MonoBehaviour
         {
             playControl2.playerSuspended = false;
             playControl2.Front_gameall.transform.localRotation = Quaternion.Lerp(Quaternion.Euler(new Vector3(playControl2.Front_gameall.transform.localEulerAngles.x, playControl2.Front_gameall.transform.localEulerAngles.y, playControl2.Front_gameall.transform.localEulerAngles.z)), Quaternion.Euler(new Vector3(0, 0, f)), playControl2.rotateSpeed);
-            if (Mathf.Abs(playControl2.Front_gameall.transform.transform.localEulerAngles.z - f) <= 1)
+            if (Mathf.Abs(playControl2.Front_gameall.transform.localEulerAngles.z - f) <= 1)
             {
                 // Set true here, but the guided branch below sets it false again after the last
                 // guided turn.
@@ -878,15 +878,15 @@ public class MapControl : MonoBehaviour
                     // The limits are narrowed from the tapped block before its markers are drawn,
                     // so ClickCube and the drag both see the narrowed set.
                     GameObjectPos(hit.collider.transform);
-                    tempTransform = hit.collider.transform;
+                    pressedBlock = hit.collider.transform;
 
                     Debug.Log("pos" + hit.collider.transform.position + hit.collider.transform.name);
 
-                    // Kept apart from tempTransform because the drag nulls tempTransform, while
+                    // Kept apart from pressedBlock because the drag nulls pressedBlock, while
                     // mouse-up still needs the block to clear its markers.
-                    tempTransform1 = tempTransform;
+                    markedBlock = pressedBlock;
 
-                    ClickCube(tempTransform, true);
+                    ClickCube(pressedBlock, true);
 
                     //点击方块后点击地图箭头处理             
                     switch (playerPos)
@@ -966,15 +966,15 @@ public class MapControl : MonoBehaviour
                         isRayTrue = false;
                         touchSecond = Event.current.mousePosition;//获取鼠标位置
 
-                        if (tempTransform != null)
+                        if (pressedBlock != null)
                         {
-                            Debug.Log("进入拖动" + tempTransform.name);
+                            Debug.Log("进入拖动" + pressedBlock.name);
                             // isBtnInteractable is opened for this call only, so Characterlimit
                             // can rebuild the flags from the player's position. It is then frozen
                             // again right after GameObjectPos narrows them for the held block.
                             isBtnInteractable = true;
                             Characterlimit();
-                            GameObjectPos(tempTransform);
+                            GameObjectPos(pressedBlock);
                             isBtnInteractable = false;
                             Debug.Log("istop" + isTop + "   isdown" + isDown + "   isright" + isRight + "   isleft" + isLeft + "    isfront" + isFront + "    isbackward" + isBackward);
                         }
@@ -999,10 +999,10 @@ public class MapControl : MonoBehaviour
                                     music.Play();
                                     Debug.Log("拖动isTop");
                                     addTop = true;
-                                    tempTransform = null;
+                                    pressedBlock = null;
                                     mapRotateIng = false;
 
-                                    ClickCube(tempTransform1, false);
+                                    ClickCube(markedBlock, false);
                                 }
 
                                 if (isFront)
@@ -1011,10 +1011,10 @@ public class MapControl : MonoBehaviour
                                     music.Play();
                                     Debug.Log("拖动isFront");
                                     addFront = true;
-                                    tempTransform = null;
+                                    pressedBlock = null;
                                     mapRotateIng = false;
 
-                                    ClickCube(tempTransform1, false);
+                                    ClickCube(markedBlock, false);
                                 }
 
                                 if (isDown)
@@ -1023,10 +1023,10 @@ public class MapControl : MonoBehaviour
                                     music.Play();
                                     Debug.Log("拖动isDown");
                                     addDown = true;
-                                    tempTransform = null;
+                                    pressedBlock = null;
                                     mapRotateIng = false;
 
-                                    ClickCube(tempTransform1, false);
+                                    ClickCube(markedBlock, false);
                                 }
 
                                 if (isBackward)
@@ -1035,10 +1035,10 @@ public class MapControl : MonoBehaviour
                                     music.Play();
                                     Debug.Log("拖动isBackward");
                                     addBrakward = true;
-                                    tempTransform = null;
+                                    pressedBlock = null;
                                     mapRotateIng = false;
 
-                                    ClickCube(tempTransform1, false);
+                                    ClickCube(markedBlock, false);
                                 }                               
 
                                 // f is set after the add flags, but Update reads it only on a
@@ -1081,10 +1081,10 @@ public class MapControl : MonoBehaviour
                                     music.Play();
                                     Debug.Log("拖动isLeft");
                                     addLeft = true;
-                                    tempTransform = null;
+                                    pressedBlock = null;
                                     mapRotateIng = false;
 
-                                    ClickCube(tempTransform1, false);
+                                    ClickCube(markedBlock, false);
                                 }
 
                                 if (isRight)
@@ -1093,9 +1093,9 @@ public class MapControl : MonoBehaviour
                                     music.Play();
                                     Debug.Log("拖动isRight");
                                     addRight = true;
-                                    tempTransform = null;
+                                    pressedBlock = null;
                                     mapRotateIng = false;
-                                    ClickCube(tempTransform1, false);
+                                    ClickCube(markedBlock, false);
                                 }                                
 
                                 // IMGUI y grows downward, so a larger touchSecond.y means the
@@ -1159,10 +1159,10 @@ public class MapControl : MonoBehaviour
             // and ends the press, so a later press that hits no block drags nothing.
             isBtnInteractable = true;
             isRayTrue = false;
-            if (tempTransform1 != null)
+            if (markedBlock != null)
             {
                
-                ClickCube(tempTransform1, false);
+                ClickCube(markedBlock, false);
             }
         }
            

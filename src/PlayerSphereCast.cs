@@ -34,14 +34,14 @@ public class PlayerSphereCast : MonoBehaviour
     /// <summary>
     /// The loop count comes from sharedMaterials, while the alpha is written through materials.
     /// </summary>
-    void SetMaterialsColor(Renderer _renderer, float Transpa)
+    void SetMaterialsColor(Renderer _renderer, float alpha)
     {
         for (int i = 0, max = _renderer.sharedMaterials.Length; i < max; i++)
         {
-            Color _c = _renderer.materials[i].color;
-            _c.a = Transpa;
+            Color color = _renderer.materials[i].color;
+            color.a = alpha;
 
-            _renderer.materials[i].SetColor("_Color", _c);
+            _renderer.materials[i].SetColor("_Color", color);
 
         }
     }
