@@ -185,7 +185,7 @@ public class UIBtnEven1 : MonoBehaviour
         // it again.
         if (isPanelTrue == false)
         {
-            if ((SceneManager.GetActiveScene().name) == "LevelSelect")
+            if (SceneManager.GetActiveScene().name == "LevelSelect")
             {
                 ShuAll.GetComponent<BookMove>().enabled = false;
             }
@@ -203,7 +203,7 @@ public class UIBtnEven1 : MonoBehaviour
         }
         else
         {
-            if ((SceneManager.GetActiveScene().name) == "LevelSelect")
+            if (SceneManager.GetActiveScene().name == "LevelSelect")
             {
                 ShuAll.GetComponent<BookMove>().enabled = true;
             }

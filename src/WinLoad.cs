@@ -10,7 +10,7 @@ public class WinLoad : MonoBehaviour
             Obberel.AppLogger.onPassFail(true);
             // Everything after the first 12 characters of the scene name is sent as the level id,
             // so the name must be longer than 12 characters.
-            Obberel.AppLogger.onSubEnd(SceneManager.GetActiveScene().name.Substring((12), SceneManager.GetActiveScene().name.Length - 12));
+            Obberel.AppLogger.onSubEnd(SceneManager.GetActiveScene().name.Substring(12, SceneManager.GetActiveScene().name.Length - 12));
 
             // Levels below 3 go back to the first select scene, 3 and above to the second. Nothing
             // loads when no "Lv" key is saved.
@@ -27,6 +27,6 @@ public class WinLoad : MonoBehaviour
 
     public void NowScene()
     {
-        SceneManager.LoadScene((SceneManager.GetActiveScene().name));
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 }
