@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 12-20: the cube-map levels with PlayControl2, its traps, hints, plates and sky.</summary>
+/// <summary>The cube-map levels with PlayControl2, its traps, hints, plates and sky.</summary>
 public class CubeMapPlayTests
 {
     // The level's player: layer 13, box collider, the girl's animator, joined to the game-over handler.
@@ -33,7 +33,7 @@ public class CubeMapPlayTests
     }
 
     [Fact]
-    public void Job12_CubePlayer_WalksBySwipeWhileFree_StopsWhenHeldOrCleared_DiesIntoGameOver()
+    public void CubePlayer_WalksBySwipeWhileFree_StopsWhenHeldOrCleared_DiesIntoGameOver()
     {
         SceneKit.Fresh("SampleScene 3");
         PlayControl2 pc = Player(Vector3.zero, out Resurrection res);
@@ -81,7 +81,7 @@ public class CubeMapPlayTests
     }
 
     [Fact]
-    public void Job13_Hint_ZoneHoldsPlayerShowsPanelTextAndRemovesItself()
+    public void Hint_ZoneHoldsPlayerShowsPanelTextAndRemovesItself()
     {
         SceneKit.Fresh("SampleScene 2");
         PlayControl2 pc = Player(Vector3.zero, out _);
@@ -108,7 +108,7 @@ public class CubeMapPlayTests
     [Theory]
     [InlineData(blessingBuff.None, "前面的岩浆有危险，先找一下有没有过去的方法")]
     [InlineData(blessingBuff.Fire, "拥有火属性的护盾应该可以过前面的岩浆了")]
-    public void Job13_LavaHint_TextDependsOnFireBuff(blessingBuff buff, string expected)
+    public void LavaHint_TextDependsOnFireBuff(blessingBuff buff, string expected)
     {
         SceneKit.Fresh("SampleScene 4");
         PlayControl2 pc = Player(Vector3.zero, out _);
@@ -124,7 +124,7 @@ public class CubeMapPlayTests
     }
 
     [Fact]
-    public void Job14_FireAltar_BuffThenOrbFliesToPlayerThenShieldAnimatorAndAltarStops()
+    public void FireAltar_BuffThenOrbFliesToPlayerThenShieldAnimatorAndAltarStops()
     {
         SceneKit.Fresh("SampleScene 4");
         PlayControl2 pc = Player(new Vector3(3, 0, 2), out _);
@@ -154,7 +154,7 @@ public class CubeMapPlayTests
     }
 
     [Fact]
-    public void Job15_TrapsAndMonster_KillLoggingCause_SpikesLoop_Layer4DestroysMonster()
+    public void TrapsAndMonster_KillLoggingCause_SpikesLoop_Layer4DestroysMonster()
     {
         SceneKit.Fresh("SampleScene 4");
         SunkensMove spikes = SceneKit.Add<SunkensMove>("Spikes");
@@ -212,7 +212,7 @@ public class CubeMapPlayTests
     }
 
     [Fact]
-    public void Job15_FireBuffedPlayer_WalksThroughFireUnharmed()
+    public void FireBuffedPlayer_WalksThroughFireUnharmed()
     {
         SceneKit.Fresh("SampleScene 4");
         PlayControl2 pc = Player(Vector3.zero, out Resurrection res);
@@ -229,7 +229,7 @@ public class CubeMapPlayTests
     }
 
     [Fact]
-    public void Job16_MovingEnemies_UpDownLoop_ChaseInSight_StillWhenBlocked()
+    public void MovingEnemies_UpDownLoop_ChaseInSight_StillWhenBlocked()
     {
         SceneKit.Fresh("SampleScene 5");
         EnemyMove bob = SceneKit.Add<EnemyMove>("Enemy");
@@ -263,7 +263,7 @@ public class CubeMapPlayTests
     }
 
     [Fact]
-    public void Job17_GameOver_AdRewardShowsReviveMask_Resurrection2BackAtCheckpointInControl()
+    public void GameOver_AdRewardShowsReviveMask_Resurrection2BackAtCheckpointInControl()
     {
         SceneKit.Fresh("SampleScene 3");
         PlayControl2 pc = Player(new Vector3(2, 0, 3), out Resurrection res);
@@ -321,7 +321,7 @@ public class CubeMapPlayTests
     }
 
     [Fact]
-    public void Job18_PressurePlates_HideTargetWhilePressed_Lv5_0SlidesBlock_Lv2ShowsPOnce()
+    public void PressurePlates_HideTargetWhilePressed_Lv5_0SlidesBlock_Lv2ShowsPOnce()
     {
         SceneKit.Fresh("SampleScene 2");
         BackMusicManagement music = Music();
@@ -365,7 +365,7 @@ public class CubeMapPlayTests
     }
 
     [Fact]
-    public void Job18_PressurePlate_TwoObjects_OneLeavingKeepsItPressed()
+    public void PressurePlate_TwoObjects_OneLeavingKeepsItPressed()
     {
         SceneKit.Fresh("SampleScene 5");
         Music();
@@ -385,7 +385,7 @@ public class CubeMapPlayTests
     }
 
     [Fact]
-    public void Job19_MapFragment_Lv0HoldsPlayer_TouchSavesItFliesToCounterSwapsIconAndGoes_Lv2PlateThenShowsNoP()
+    public void MapFragment_Lv0HoldsPlayer_TouchSavesItFliesToCounterSwapsIconAndGoes_Lv2PlateThenShowsNoP()
     {
         SceneKit.Fresh("SampleScene 2");
         Music();
@@ -436,7 +436,7 @@ public class CubeMapPlayTests
     }
 
     [Fact]
-    public void Job20_StarSky_OneStarAFrameRandomPlaceSizeSprite_EndEffectsReturnsIt()
+    public void StarSky_OneStarAFrameRandomPlaceSizeSprite_EndEffectsReturnsIt()
     {
         SceneKit.Fresh("LevelSelect");
         StarsEffect sky = Sky();
@@ -466,7 +466,7 @@ public class CubeMapPlayTests
     }
 
     [Fact]
-    public void Issue4_StarSky_TouchBeganPlacesRippleFromPoolAtTouchPoint()
+    public void StarSky_TouchBeganPlacesRippleFromPoolAtTouchPoint()
     {
         SceneKit.Fresh("LevelSelect");
         StarsEffect sky = Sky();

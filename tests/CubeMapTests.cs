@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Jobs 9, 10, 11 and 21: the cube map's slice turns (MapControl, PlayControl2), the level UI
+/// <summary>The cube map's slice turns (MapControl, PlayControl2), the level UI
 /// (UIBtnEven), the level-one tutorial panels (UIbtn1) and the level-two animation button.</summary>
 public class CubeMapTests
 {
@@ -152,7 +152,7 @@ public class CubeMapTests
         .Select(a => Sides[i] + a)));
 
     [Fact]
-    public void Job09_CubeMap_PressAndDragTurnsAllowedSliceWithEaseThenSnapsAndHandsBlocksBack()
+    public void CubeMap_PressAndDragTurnsAllowedSliceWithEaseThenSnapsAndHandsBlocksBack()
     {
         SceneKit.Fresh("SampleScene 3");
         Lv L = Build(new Vector3(-5, 6, 5)); // player on the left-up quadrant
@@ -211,7 +211,7 @@ public class CubeMapTests
     [InlineData(5, 5, 5, "", 0f, 20f)] // the same from right-up: its right side is locked
     [InlineData(5, -5, 11, "Backward90", -20f, 0f)] // top-layer block: only its side slices, drag left: 90
     [InlineData(-5, 5, 1, "Top270", 4f, 1f, 20f, 0f)] // 4 px dead zone: the press waits for a longer drag
-    public void Job09_CubeMap_QuadrantLimitsAndBlockNarrowing(float px, float pz, int cube, string turned, params float[] drags)
+    public void CubeMap_QuadrantLimitsAndBlockNarrowing(float px, float pz, int cube, string turned, params float[] drags)
     {
         SceneKit.Fresh("SampleScene 3");
         Lv L = Build(new Vector3(px, 6, pz));
@@ -220,7 +220,7 @@ public class CubeMapTests
     }
 
     [Fact]
-    public void Job09_CubeMap_SampleScene1GuidesTopTurnThenFrontTurnThenGivesCollidersBack()
+    public void CubeMap_SampleScene1GuidesTopTurnThenFrontTurnThenGivesCollidersBack()
     {
         SceneKit.Fresh("SampleScene 1");
         Lv L = Build(new Vector3(5, 6, 5), true); // player on the right-up quadrant
@@ -253,7 +253,7 @@ public class CubeMapTests
     }
 
     [Fact]
-    public void Job10_LevelUi_TogglesRotateModeFreeLookVolumesPauseAndDropDown()
+    public void LevelUi_TogglesRotateModeFreeLookVolumesPauseAndDropDown()
     {
         SceneKit.Fresh("SampleScene 3");
         Lv L = Build(new Vector3(-5, 6, 5), true);
@@ -316,7 +316,7 @@ public class CubeMapTests
     }
 
     [Fact]
-    public void Job10_LevelUi_RestartNextBookAndLevelButtonsLoadTheirScenes()
+    public void LevelUi_RestartNextBookAndLevelButtonsLoadTheirScenes()
     {
         SceneKit.Fresh("SampleScene 3");
         UIBtnEven u = Build(new Vector3(-5, 6, 5), true).ui;
@@ -340,7 +340,7 @@ public class CubeMapTests
     }
 
     [Fact]
-    public void Job10_LevelUi_LevelOneTutorialPromptsLeadFromFreeLookToRotating()
+    public void LevelUi_LevelOneTutorialPromptsLeadFromFreeLookToRotating()
     {
         SceneKit.Fresh("SampleScene 1");
         Lv L = Build(new Vector3(-5, 6, 5), true);
@@ -386,7 +386,7 @@ public class CubeMapTests
     }
 
     [Fact]
-    public void Job10_RotateButtons_TurnTheMapsSlices()
+    public void RotateButtons_TurnTheMapsSlices()
     {
         SceneKit.Fresh("SampleScene 3");
         Lv L = Build(new Vector3(-5, 6, 5), true);
@@ -407,7 +407,7 @@ public class CubeMapTests
     [Theory]
     [InlineData("SampleScene 1", true)]
     [InlineData("SampleScene 2", false)]
-    public void Job11_LevelOneTutorialPanels_ThreeStepsOnSampleScene1Only(string scene, bool shown)
+    public void LevelOneTutorialPanels_ThreeStepsOnSampleScene1Only(string scene, bool shown)
     {
         SceneKit.Fresh(scene);
         PlayControl2 pc = SceneKit.Add<PlayControl2>("Player");
@@ -430,7 +430,7 @@ public class CubeMapTests
     }
 
     [Fact]
-    public void Job21_LevelTwoAnimationButton_HidesObjectAndStartsAnimation()
+    public void LevelTwoAnimationButton_HidesObjectAndStartsAnimation()
     {
         SceneKit.Fresh();
         SceneAnimator s = SceneKit.Add<SceneAnimator>("Btn");

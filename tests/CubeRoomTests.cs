@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 22-28: the cube-room levels with PlayerControl.</summary>
+/// <summary>The cube-room levels with PlayerControl.</summary>
 public class CubeRoomTests
 {
     static AudioClip Clip(string name) => new AudioClip { name = name };
@@ -48,7 +48,7 @@ public class CubeRoomTests
     }
 
     [Fact]
-    public void Job22_PlayerControl_SwipeWalksUnlessSuspendedAndDeathReturnsToCheckpoint()
+    public void PlayerControl_SwipeWalksUnlessSuspendedAndDeathReturnsToCheckpoint()
     {
         SceneKit.Fresh("CubeLv1");
         PlayerControl pc = MakePlayer(MakeCube(), Vector3.zero);
@@ -89,7 +89,7 @@ public class CubeRoomTests
     }
 
     [Fact]
-    public void Job23_CameraManager_FollowsBothStatesFliesToOverviewAndBackStartsTopDoorOnceAndStaresAtModel()
+    public void CameraManager_FollowsBothStatesFliesToOverviewAndBackStartsTopDoorOnceAndStaresAtModel()
     {
         SceneKit.Fresh("CubeLv3");
         PlayerControl pc = MakePlayer(null, new Vector3(2, 0, -3));
@@ -154,7 +154,7 @@ public class CubeRoomTests
     [Theory]
     [InlineData("DownTigger", 0, 180, 180)]
     [InlineData("FrontTigger", 90, 0, -90)]
-    public void Job24_TiggerRotate_PlayerOnFaceTriggerTurnsCubeWithSoundOnceThenShowsHint(string face, float x, float y, float z)
+    public void TiggerRotate_PlayerOnFaceTriggerTurnsCubeWithSoundOnceThenShowsHint(string face, float x, float y, float z)
     {
         SceneKit.Fresh("CubeLv3");
         Transform cube = MakeCube();
@@ -197,7 +197,7 @@ public class CubeRoomTests
     }
 
     [Fact]
-    public void Job24_TiggerRotate_External_TurnsCubeToFaceHoldingPlayerAndSkipsFaceAlreadyShown()
+    public void TiggerRotate_External_TurnsCubeToFaceHoldingPlayerAndSkipsFaceAlreadyShown()
     {
         SceneKit.Fresh("CubeLv4");
         Transform cube = MakeCube();
@@ -242,7 +242,7 @@ public class CubeRoomTests
     }
 
     [Fact]
-    public void Job25_SwitchOnExternal_EachFloorSwitchShakesThenMovesItsPartsWithSoundAndFreesPlayer()
+    public void SwitchOnExternal_EachFloorSwitchShakesThenMovesItsPartsWithSoundAndFreesPlayer()
     {
         int hou2Runs = 0;
         foreach (string name in new[] { "SwitchOn_qian", "SwitchOn_qian (2)", "SwitchOn_hou_1", "SwitchOn_hou_2", "SwitchOn_hou_2", "SwitchOn_zuo_1" })
@@ -327,7 +327,7 @@ public class CubeRoomTests
     }
 
     [Fact]
-    public void Job25_SpringSwitch_LaunchesPlayerOnTempParentAndPlayerSpringJumpEndFreesIt()
+    public void SpringSwitch_LaunchesPlayerOnTempParentAndPlayerSpringJumpEndFreesIt()
     {
         SceneKit.Fresh("CubeLv6");
         Transform cube = MakeCube();
@@ -371,7 +371,7 @@ public class CubeRoomTests
     }
 
     [Fact]
-    public void Job26_WallSwitch_ShakesTwoSecondsThenWallShattersPiecesFadeAndGoAndPlayerIsFreed()
+    public void WallSwitch_ShakesTwoSecondsThenWallShattersPiecesFadeAndGoAndPlayerIsFreed()
     {
         SceneKit.Fresh("CubeLv7");
         Transform cube = MakeCube();
@@ -439,7 +439,7 @@ public class CubeRoomTests
     }
 
     [Fact]
-    public void Job27_Elevator_ClosesRisesTo6_15OpensHandsPlayerOnAndReturnsTo_7_6WhenLeft()
+    public void Elevator_ClosesRisesTo6_15OpensHandsPlayerOnAndReturnsTo_7_6WhenLeft()
     {
         SceneKit.Fresh("CubeLv8");
         Transform room = SceneKit.Make("Room").transform;
@@ -486,7 +486,7 @@ public class CubeRoomTests
     }
 
     [Fact]
-    public void Job28_FallingExternal_WallsFallCameraFliesAndTurnsThenMainCameraBackAndPlayerFree()
+    public void FallingExternal_WallsFallCameraFliesAndTurnsThenMainCameraBackAndPlayerFree()
     {
         SceneKit.Fresh("CubeLv9");
         PlayerControl pc = MakePlayer(null, Vector3.zero);

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 5 to 8: the book shelf, the level map, the in-level menu and the level end.</summary>
+/// <summary>The book shelf, the level map, the in-level menu and the level end.</summary>
 public class LevelSelectTests
 {
     static readonly Vector2 Centre = new Vector2(960, 540), LeftOf = new Vector2(860, 540), RightOf = new Vector2(1060, 540);
@@ -14,7 +14,7 @@ public class LevelSelectTests
     static string Active => SceneManager.GetActiveScene().name;
 
     [Fact]
-    public void Job05_BookShelf_SwipeSlidesRowAndReleaseOpensBook()
+    public void BookShelf_SwipeSlidesRowAndReleaseOpensBook()
     {
         SceneKit.Fresh("LevelSelect");
         PlayerPrefs.SetInt("Lv", 3);
@@ -108,7 +108,7 @@ public class LevelSelectTests
     }
 
     [Fact]
-    public void Job06_LevelMap_StartSwipeStarMaskReturnAndReset()
+    public void LevelMap_StartSwipeStarMaskReturnAndReset()
     {
         SceneKit.Fresh();
         PlayerPrefs.SetInt("Lv", 1);
@@ -162,7 +162,7 @@ public class LevelSelectTests
         Assert.Equal("LevelSelect", Active);
     }
 
-    // Issue 4 (3): the left slide must snap at -235, the end it heads for.
+    // The left slide must snap at -235, the end it heads for.
     [Fact]
     public void MapMove_LeftSlideEndsExactlyAtMinus235AndStops()
     {
@@ -179,7 +179,7 @@ public class LevelSelectTests
     }
 
     [Fact]
-    public void Job07_InLevelMenu_VolumesPanelDropDownAndSceneButtons()
+    public void InLevelMenu_VolumesPanelDropDownAndSceneButtons()
     {
         SceneKit.Fresh();
         BackMusicManagement music = Music();
@@ -267,7 +267,7 @@ public class LevelSelectTests
     }
 
     [Fact]
-    public void Job08_LevelEnd_LvSceneLogsPassAndLoadsMapNowSceneReloads()
+    public void LevelEnd_LvSceneLogsPassAndLoadsMapNowSceneReloads()
     {
         SceneKit.Fresh();
         PlayerPrefs.SetInt("Lv", 1);

@@ -7,7 +7,7 @@ using System.Text.Json;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 29-35: the parts of the cube rooms that the player of PlayerControl meets.</summary>
+/// <summary>The parts of the cube rooms that the player of PlayerControl meets.</summary>
 public class RoomPartsTests
 {
     static bool Animated(PlayerControl pc, string flag) => pc.xiaonvhai.GetBool(flag);
@@ -95,7 +95,7 @@ public class RoomPartsTests
     }
 
     [Fact]
-    public void Job29_ExitDoors_RunTheirChainsToTheEndAndFreeThePlayer()
+    public void ExitDoors_RunTheirChainsToTheEndAndFreeThePlayer()
     {
         ExitDoor<Terminus_Exit_Front>(new Vector3(0, 0, -1), new Vector3(10.68f, 0.78f, -15.36f), false);
         ExitDoor<Terminus_Exit_Backward>(new Vector3(0, 0, 1), new Vector3(-10.248f, 9.22f, 15.255f), true);
@@ -154,7 +154,7 @@ public class RoomPartsTests
     }
 
     [Fact]
-    public void Job29_FallInDoors_RunTheirChainsToTheEndAndFreeThePlayer()
+    public void FallInDoors_RunTheirChainsToTheEndAndFreeThePlayer()
     {
         FallDoor<Terminus_Fall_Backward>(new Vector3(0, 0, 1), new Vector3(8.67f, 7.39f, 9.1f), "0001", false, 0.2f);
         FallDoor<Terminus_Fall_Left>(new Vector3(-1, 0, 0), new Vector3(-10, -9.7f, 10), "0010", false, 0.5f);
@@ -175,7 +175,7 @@ public class RoomPartsTests
     }
 
     [Fact]
-    public void Job30_JumpTrigger_ByTagAndLastDirection_StopsWalkingAndStartsJumping()
+    public void JumpTrigger_ByTagAndLastDirection_StopsWalkingAndStartsJumping()
     {
         JumpTrigger trigger = WalkInto("JumpTrigger_left", new Vector2(-100, 0), out PlayerControl pc);
         Assert.Equal(Direction.left, pc.lastDirection);
@@ -197,7 +197,7 @@ public class RoomPartsTests
     [InlineData("JumpTrigger_down", 0, -100, 13, true)]
     [InlineData("JumpTrigger_down", 100, 0, 13, false)]
     [InlineData("JumpTrigger", -100, 0, 0, false)] // only the player's layer
-    public void Job30_JumpTrigger_JumpsOnlyTheWayItsTagNames(string tag, float dx, float dy, int layer, bool jumps)
+    public void JumpTrigger_JumpsOnlyTheWayItsTagNames(string tag, float dx, float dy, int layer, bool jumps)
     {
         JumpTrigger trigger = WalkInto(tag, new Vector2(dx, dy), out PlayerControl pc);
         pc.gameObject.layer = layer;
@@ -209,7 +209,7 @@ public class RoomPartsTests
     }
 
     [Fact]
-    public void Job31_MovingPlatformOnlyWhileInside_GearTurnsWhilePowered()
+    public void MovingPlatformOnlyWhileInside_GearTurnsWhilePowered()
     {
         SceneKit.Fresh();
         PlayerControl pc = SceneKit.RoomPlayer();
@@ -245,7 +245,7 @@ public class RoomPartsTests
     }
 
     [Fact]
-    public void Job31_BoxMove_StepsMoveDistanceAlongDirectionAndStopsAfterHalfMoveCd()
+    public void BoxMove_StepsMoveDistanceAlongDirectionAndStopsAfterHalfMoveCd()
     {
         SceneKit.Fresh();
         Transform room = SceneKit.Make("Room").transform;
@@ -292,7 +292,7 @@ public class RoomPartsTests
         box.gameObject.SendMessage(message, new Collision(pc.GetComponent<BoxCollider>()));
 
     [Fact]
-    public void Job32_PushableBox_MovesTwoAwayAndFallsOffTheFloorEdge()
+    public void PushableBox_MovesTwoAwayAndFallsOffTheFloorEdge()
     {
         BoxControl box = PushBox(new Vector3(2, 0, 0), 270, out PlayerControl pc);
         Touch(box, pc, "OnCollisionExit");
@@ -308,7 +308,7 @@ public class RoomPartsTests
     }
 
     [Fact]
-    public void Job32_PushableBox_WallOtherBodiesAndDiagonalsDoNotMoveIt_PushAlongZ()
+    public void PushableBox_WallOtherBodiesAndDiagonalsDoNotMoveIt_PushAlongZ()
     {
         BoxControl box = PushBox(new Vector3(0, 0, -2), 0, out PlayerControl pc);
         Touch(box, pc, "OnCollisionEnter");
@@ -332,7 +332,7 @@ public class RoomPartsTests
     }
 
     [Fact]
-    public void Job33_WallFade_StoneSound_JoystickWalker()
+    public void WallFade_StoneSound_JoystickWalker()
     {
         SceneKit.Fresh();
         PlayerControl pc = SceneKit.RoomPlayer();
@@ -411,7 +411,7 @@ public class RoomPartsTests
     }
 
     [Fact]
-    public void Job34_ArchiveNew_SaveEvenWritesPosesAndReadEvenPutsThemBack() => InTempDir(dir =>
+    public void ArchiveNew_SaveEvenWritesPosesAndReadEvenPutsThemBack() => InTempDir(dir =>
     {
         ArchiveNew archive = Archive(dir, out _, out Transform a, out Transform b);
         a.localPosition = new Vector3(1, 2, 3);
@@ -444,7 +444,7 @@ public class RoomPartsTests
     });
 
     [Fact]
-    public void Job34_ArchiveNew_ReadEvenHidesObjectsAddedAfterTheSave() => InTempDir(dir =>
+    public void ArchiveNew_ReadEvenHidesObjectsAddedAfterTheSave() => InTempDir(dir =>
     {
         ArchiveNew archive = Archive(dir, out Transform all, out Transform a, out Transform b, RuntimePlatform.WindowsEditor);
         archive.SaveEven();
@@ -462,7 +462,7 @@ public class RoomPartsTests
     });
 
     [Fact]
-    public void Job35_SiblingOrderAndStartToolsFindsCanvas()
+    public void SiblingOrderAndStartToolsFindsCanvas()
     {
         SceneKit.Fresh();
         Transform row = SceneKit.Make("Row").transform;

@@ -72,7 +72,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void Job01_TitleScreen_ButtonFadesCubeSpinsAndStartKeepsMusic()
+    public void TitleScreen_ButtonFadesCubeSpinsAndStartKeepsMusic()
     {
         SceneKit.Fresh("Start");
         GameObject music = SceneKit.Make("BackMusicManagement");
@@ -114,7 +114,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void Job02_BackgroundMusic_OneInstanceLoopsClicksStopsAndShowsPanel()
+    public void BackgroundMusic_OneInstanceLoopsClicksStopsAndShowsPanel()
     {
         SceneKit.Fresh("Start");
         BackMusicManagement m = Music();
@@ -158,7 +158,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void Job02_TimeService_AnswersDecidePanel()
+    public void TimeService_AnswersDecidePanel()
     {
         DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).ToLocalTime();
         Func<DateTime, string> at = d => "0=" + (long)(d - epoch).TotalMilliseconds;
@@ -194,7 +194,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void Job03_Loading_BtnLoadsSampleSceneFillsSliderAndShowsText()
+    public void Loading_BtnLoadsSampleSceneFillsSliderAndShowsText()
     {
         SceneKit.Fresh("LevelSelect");
         GameObject music = SceneKit.Make("BackMusicManagement");
@@ -252,7 +252,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void Job04_Typewriter_LettersInTurnImagesAtEndAndReplay()
+    public void Typewriter_LettersInTurnImagesAtEndAndReplay()
     {
         SceneKit.Fresh("SampleScene");
         Text text = SceneKit.Add<Text>("Text");
