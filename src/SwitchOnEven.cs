@@ -54,7 +54,7 @@ public class SwitchOnEven : MonoBehaviour
 
     }
 
-    private  void IsCubeLv5_0_0()
+    private void PressMoveDone()
     {
         // isSwitchOn is set only once the tween ends, so a release mid-move does not start the
         // move back.
@@ -62,7 +62,7 @@ public class SwitchOnEven : MonoBehaviour
         // The player is freed only after the block has finished moving.
         playControl2.playerSuspended = true;
     }
-    private void IsCubeLv5_0_1()
+    private void ReleaseMoveDone()
     {
         isSwitchOn = false;
         playControl2.playerSuspended = true;
@@ -89,7 +89,7 @@ public class SwitchOnEven : MonoBehaviour
                 playControl2.playerSuspended = false;
                 playControl2.direction = Direction.none;
 
-                target1.transform.DOLocalMove(target1.transform.localPosition - new Vector3(0, 0, 2f), 0.5f).OnComplete(IsCubeLv5_0_0);
+                target1.transform.DOLocalMove(target1.transform.localPosition - new Vector3(0, 0, 2f), 0.5f).OnComplete(PressMoveDone);
 
 
             }
@@ -173,7 +173,7 @@ public class SwitchOnEven : MonoBehaviour
                 playControl2.playerSuspended = false;
                 playControl2.direction = Direction.none;
                 transform.GetComponent<MeshFilter>().mesh = ya;
-                target1.transform.DOLocalMove(target1.transform.localPosition + new Vector3(0, 0, 2f), 0.5f).OnComplete(IsCubeLv5_0_1);
+                target1.transform.DOLocalMove(target1.transform.localPosition + new Vector3(0, 0, 2f), 0.5f).OnComplete(ReleaseMoveDone);
 
 
             }
